@@ -1,0 +1,11 @@
+namespace LocalServiceManager
+{
+    public enum FingersEnum
+    {
+        thumb,
+        index,
+        middle,
+        ring,
+        little
+    }
+}

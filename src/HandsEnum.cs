@@ -1,0 +1,8 @@
+namespace LocalServiceManager
+{
+    public enum HandsEnum
+    {
+        right,
+        left
+    }
+}

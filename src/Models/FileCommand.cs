@@ -1,0 +1,17 @@
+namespace LocalServiceManager.Models
+{
+    public class FileCommand
+    {
+        public string FileName
+        {
+            get;
+            set;
+        }
+
+        public string FileContent
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace LocalServiceManager
+{
+    public static class ToolsSerialize
+    {
+        private static Dictionary<Type, XmlSerializer> serializerCache = new Dictionary<Type, XmlSerializer>();
+        private static readonly object serializerCacheLock = new object();
+
+        private static XmlSerializer GetSerializer(Type type, Type[] extraTypes = null)
+        {
+            XmlSerializer serializer;
+            lock (serializerCacheLock)
+            {
+                if (serializerCache.ContainsKey(type))
+                {
+                    serializer = serializerCache[type];
+                }
+                else
+                {
+                    if (extraTypes == null)
+                    {
+                        serializer = new XmlSerializer(type);
+                    }
+                    else
+                    {
+                        serializer = new XmlSerializer(type, extraTypes);
+                    }
+                    serializerCache.Add(type, serializer);
+                }
+            }
+            return serializer;
+        }
+
+        private static XmlReaderSettings SafeReaderSettings()
+        {
+            return new XmlReaderSettings
+            {
+                DtdProcessing = DtdProcessing.Ignore,
+                XmlResolver = null
+            };
+        }
+
+        public static void Serialize<T>(T obj, string Filename, XmlSerializerNamespaces[] Name_Space = null, System.Type[] extraTypes = null)
+        {
+            MemoryStream strmRecBuf = null;
+            XmlSerializerNamespaces myNamespaces = new XmlSerializerNamespaces();
+            if (Name_Space == null) { myNamespaces.Add("", ""); }
+            // Se l'oggetto non è null
+            if (obj != null)
+            {
+                // Recupero il serializer in base all'oggetto passato come parametro
+                XmlSerializer mySerializer = GetSerializer(typeof(T), extraTypes);
+                // Inizializzo il buffer
+                strmRecBuf = new MemoryStream();
+                // Eseguo la serializzazione
+                mySerializer.Serialize(strmRecBuf, obj, myNamespaces);
+                File.WriteAllBytes(Filename, strmRecBuf.ToArray());
+                // Chiudo il buffer
+                strmRecBuf?.Close();
+            }
+        }
+        public static string Serialize<T>(T obj, XmlSerializerNamespaces[] Name_Space = null, System.Type[] extraTypes = null)
+        {
+            MemoryStream strmRecBuf = null;
+            XmlSerializerNamespaces myNamespaces = new XmlSerializerNamespaces();
+            if (Name_Space == null) { myNamespaces.Add("", ""); }
+            string retValue = null;
+            // Se l'oggetto non è null
+            if (obj != null)
+            {
+                // Recupero il serializer in base all'oggetto passato come parametro
+                XmlSerializer mySerializer = GetSerializer(typeof(T), extraTypes);
+                // Inizializzo il buffer
+                strmRecBuf = new MemoryStream();
+                // Eseguo la serializzazione
+                mySerializer.Serialize(strmRecBuf, obj, myNamespaces);
+                retValue = System.Text.Encoding.Default.GetString(strmRecBuf.ToArray());
+
+                // Chiudo il buffer
+                strmRecBuf?.Close();
+            }
+            return retValue;
+        }
+
+        public static T Deserialize<T>(string str)
+        {
+            TextReader tR = new StringReader(str);
+            T record = default(T);
+            XmlSerializer mySerializer = GetSerializer(typeof(T));
+            try
+            {
+                record = (T)mySerializer.Deserialize(XmlReader.Create(tR, SafeReaderSettings()));
+
+            }
+            finally
+            {
+                tR.Close();
+            }
+            return record;
+        }
+
+
+        public static T DeserializeFile<T>(string FulPathFileName)
+        {
+            FileStream fs = new FileStream(FulPathFileName, FileMode.Open);
+            T record = default(T);
+            XmlSerializer mySerializer = GetSerializer(typeof(T));
+            try
+            {
+                record = (T)mySerializer.Deserialize(XmlReader.Create(fs, SafeReaderSettings()));
+
+            }
+            finally
+            {
+                fs.Close();
+            }
+
+            return record;
+        }
+    }
+}
