@@ -556,7 +556,7 @@ namespace LocalServiceManager
             /// Carica il file firmato
             log.DebugFormat("Uploading signed file: {0}, Signed: {1}, UploadUri: {2}, DestinationPath: {3}, DestinationFileName: {4}",
                 e.SignObject.FilenameInput, e.SignObject.FilenameOutput, destinationFile, request.DestinationPath, Path.GetFileName(e.SignObject.FilenameOutput));
-            string uploadResult = Helpers.UploadFile(destinationFile, e.SignObject.FilenameOutput, Path.GetFileName(e.SignObject.FilenameOutput), false, headers);
+            Helpers.UploadFile(destinationFile, e.SignObject.FilenameOutput, Path.GetFileName(e.SignObject.FilenameOutput), false, headers);
             log.DebugFormat("Uploaded signed file: {0}, Signed: {1}, UploadUri: {2}, DestinationFileName: {3}",
                 e.SignObject.FilenameInput, e.SignObject.FilenameOutput, destinationFile, Path.GetFileName(e.SignObject.FilenameOutput));
 

@@ -11,14 +11,12 @@ using log4net;
 using SignHelper;
 using System.IO;
 using LocalServiceManager.Models.SISS.Request;
-using LocalServiceManager.Dao;
 using LocalServiceManager.SISSWebClient;
-using ZipCompressHelper;
 using LocalServiceManager.Models;
 using SignHelper.Siss;
 using Telerik.WinControls.UI;
 using SignHelper.Common;
-using LocalServiceManager.Models.SignResponse;
+using static LocalServiceManager.Models.SignResponse;
 using System.Diagnostics;
 
 namespace LocalServiceManager

@@ -15,15 +15,10 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Web.Http;
 using Ionic.Zip;
-using abGV2;
 using System.Deployment.Application;
 using Telerik.WinControls.UI;
 using PrescriptionHelper;
-using LocalServiceManager.Models.SISS.Operations;
 using Camera_NET;
-using LocalServiceManager.Models.Regioni.Request;
-using LocalServiceManager.Models.Regioni.Response;
-using LocalServiceManager.Models.Regioni;
 
 namespace LocalServiceManager
 {
@@ -368,7 +363,7 @@ namespace LocalServiceManager
                 if (ottieniDocumentoFirmatoResponse.Body?.OttieniDocumentoFirmatoResponse != null)
                 {
                     OttieniDocumentoFirmatoResponseParam responseParam = ottieniDocumentoFirmatoResponse.Body.OttieniDocumentoFirmatoResponse.Param;
-                    if (responseParam.Dati.EsitoOperazione == EsitoOperazioneOttieniDocumento.OK)
+                    if (responseParam.Dati.EsitoOperazione == EsitoOperazioneOttieniDocumento.FIRMA_OK)
                     {
                         listSignedFile.Add(new SignedFile()
                         {

@@ -139,6 +139,78 @@ namespace LocalServiceManager.BiometricService {
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="VerifyCOMResponse", WrapperNamespace="Arko.BiometricService", IsWrapped=true)]
+    public class VerifyCOMResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="Arko.BiometricService", Order=0)]
+        public string VerifyCOMResult;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="IdentifyCOM", WrapperNamespace="Arko.BiometricService", IsWrapped=true)]
+    public class IdentifyCOMRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="Arko.BiometricService", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] Template;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="IdentifyCOMResponse", WrapperNamespace="Arko.BiometricService", IsWrapped=true)]
+    public class IdentifyCOMResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="Arko.BiometricService", Order=0)]
+        public string IdentifyCOMResult;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="VerifyOwnerResponse", WrapperNamespace="Arko.BiometricService", IsWrapped=true)]
+    public class VerifyOwnerResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="Arko.BiometricService", Order=0)]
+        public LocalServiceManager.BiometricService.MatchingResult VerifyOwnerResult;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="VerifyResponse", WrapperNamespace="Arko.BiometricService", IsWrapped=true)]
+    public class VerifyResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="Arko.BiometricService", Order=0)]
+        public LocalServiceManager.BiometricService.MatchingResult VerifyResult;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="Identify", WrapperNamespace="Arko.BiometricService", IsWrapped=true)]
+    public class IdentifyRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="Arko.BiometricService", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] Template;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="IdentifyResponse", WrapperNamespace="Arko.BiometricService", IsWrapped=true)]
+    public class IdentifyResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="Arko.BiometricService", Order=0)]
+        public LocalServiceManager.BiometricService.MatchingResult IdentifyResult;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public class FingerMatcherSoapClient : System.ServiceModel.ClientBase<LocalServiceManager.BiometricService.FingerMatcherSoap>, LocalServiceManager.BiometricService.FingerMatcherSoap {
                 
         public FingerMatcherSoapClient() {

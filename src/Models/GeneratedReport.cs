@@ -1,4 +1,3 @@
-using LocalServiceManager.Printing;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using LocalServiceManager.Printing;
 
 namespace LocalServiceManager.Models {
     public class Printer {
