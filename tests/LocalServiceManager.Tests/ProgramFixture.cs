@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.Reflection;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -9,17 +11,24 @@ namespace LocalServiceManager.Tests
 {
     /// <summary>
     /// Runs the program as Program.Main does (log4net, then MainForm on an STA thread with its
-    /// message loop), listening on the port of this assembly's App.config.
+    /// message loop), on a free port written into this assembly's config file first.
     /// </summary>
     public sealed class ProgramFixture : IDisposable
     {
-        public const string BaseUrl = "http://localhost:18088/LocalServiceManager/LocalApi/";
-
         private readonly Thread uiThread;
         private MainForm mainForm;
 
         public ProgramFixture()
         {
+            int port = TestWebServer.FreePort();
+            // The program reads its port from appSettings (here those of this test assembly):
+            // the value is set in Mono's cached configuration, which every read goes through.
+            object configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var configuration = (Configuration)configSystem.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(configSystem);
+            configuration.AppSettings.Settings.Remove("LocalServiceManagerEndPointPort");
+            configuration.AppSettings.Settings.Add("LocalServiceManagerEndPointPort", port.ToString());
+            BaseUrl = "http://localhost:" + port + "/LocalServiceManager/LocalApi/";
+
             log4net.Config.XmlConfigurator.Configure();
             var started = new ManualResetEventSlim();
             Exception failure = null;
@@ -45,6 +54,8 @@ namespace LocalServiceManager.Tests
                 throw failure;
             Client = new HttpClient { BaseAddress = new Uri(BaseUrl), Timeout = TimeSpan.FromMinutes(2) };
         }
+
+        public string BaseUrl { get; }
 
         public HttpClient Client { get; }
 
