@@ -566,6 +566,7 @@ namespace LocalServiceManager
             {
                 this.Response.SuccessIDs.Add(e.SignObject.ID);
             }
+            this.PerformStep();
         }
 
         private void _signComped_ItemSignFaulted(object sender, SignResultEventArgs e)
@@ -573,6 +574,7 @@ namespace LocalServiceManager
             log.ErrorFormat("Errore firma Filename: {0} Esito: {1}. {2}", e.SignObject.FilenameInput, e.Error.ToString(), e.ErrorMessage);
 
             this.Response.NumError++;
+            this.PerformStep();
         }
         #endregion
         #endregion

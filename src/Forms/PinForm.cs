@@ -20,6 +20,17 @@ namespace LocalServiceManager.Forms
             InitializeComponent();
         }
 
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            // Mono's ShowDialog disables the form it takes for the active one: after the Show and
+            // Hide that SignController does first, that is this dialog itself.
+            if (Visible && Modal)
+            {
+                Enabled = true;
+            }
+        }
+
         private void btnOk_Click(object sender, EventArgs e)
         {
             Pin = txtPin.Text;
