@@ -301,6 +301,18 @@ namespace Telerik.WinControls.UI
         public new event GridViewCellEventHandler CellClick;
         public new event GridViewCellEventHandler CellDoubleClick;
 
+        // Mono's DataGridView binds its rows anew when its window is made (e.g. when its tab is
+        // first shown), dropping what unbound cells hold; a Telerik grid keeps them.
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            var unbound = base.Columns.Cast<DataGridViewColumn>().Where(c => string.IsNullOrEmpty(c.DataPropertyName)).ToList();
+            var values = base.Rows.Cast<DataGridViewRow>().Select(r => unbound.Select(c => r.Cells[c.Index].Value).ToList()).ToList();
+            base.OnHandleCreated(e);
+            for (int i = 0; i < values.Count && i < base.Rows.Count; i++)
+                for (int j = 0; j < unbound.Count; j++)
+                    base.Rows[i].Cells[unbound[j].Index].Value = values[i][j];
+        }
+
         private void Raise(GridViewCellEventHandler handler, DataGridViewCellEventArgs e)
         {
             if (handler == null || e.RowIndex < 0 || e.ColumnIndex < 0)
