@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
@@ -119,6 +121,33 @@ namespace LocalServiceManager.Tests
             Assert.Equal(new object[] { printer, "45", "Fit", null, printer }, print);
             Assert.Equal("http://localhost:1/siss", url);
             Assert.True(ring);
+        });
+
+        [Fact]
+        public void TestScanShowsThePageOfTheChosenScanner() => KeepingSettings(() =>
+        {
+            string page = Path.Combine(Path.GetTempPath(), "settings-scan.png");
+            using (var bitmap = new Bitmap(120, 80))
+                bitmap.Save(page, ImageFormat.Png);
+            Environment.SetEnvironmentVariable("LSM_SCANNER_IMAGE", page);
+            try
+            {
+                SettingsForm form = OpenFromTray();
+                ShowTab(form, "Scanner");
+                Size shown = Ui.On(form, () =>
+                {
+                    Get<RadDropDownList>(form, "scannerDropDown").SelectedIndex = 0;
+                    Get<RadButton>(form, "radButton1").PerformClick();
+                    return Get<PictureBox>(form, "testPictureBox").Image.Size;
+                });
+                Close(form);
+                Assert.Equal(new Size(120, 80), shown);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LSM_SCANNER_IMAGE", null);
+                File.Delete(page);
+            }
         });
 
         [Fact]
