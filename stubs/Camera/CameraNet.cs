@@ -1,6 +1,7 @@
 // Stand-in for the Camera_NET and DirectShowLib webcam libraries and a camera: one device while
 // the environment variable LSM_CAMERA_IMAGE names an image file. The preview paints that picture,
-// a snapshot returns it, the resolution list holds its size and a zoom crops it.
+// a snapshot returns it (the source frame, whatever the zoom), the resolution list holds its size
+// and a zoom crops the preview.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -104,10 +105,11 @@ namespace Camera_NET
             return list;
         }
 
-        /// <summary>The stand-in camera has no driver property page.</summary>
+        /// <summary>The device's property page: the picture file that stands for the camera.</summary>
         public static void DisplayPropertyPage_Device(IMoniker moniker, IntPtr hwndOwner)
         {
-            MessageBox.Show("The stand-in camera has no settings.", "Camera");
+            moniker.GetDisplayName(null, null, out string file);
+            MessageBox.Show(Control.FromHandle(hwndOwner), "Picture: " + file, "Camera");
         }
 
         internal static Bitmap Picture(IMoniker moniker) => (Bitmap)Load(moniker);
@@ -149,7 +151,7 @@ namespace Camera_NET
             Invalidate();
         }
 
-        public Bitmap SnapshotSourceImage() => frame?.Clone(view, frame.PixelFormat);
+        public Bitmap SnapshotSourceImage() => (Bitmap)frame?.Clone();
 
         public void ZoomToRect(Rectangle rect)
         {
