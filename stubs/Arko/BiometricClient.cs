@@ -1,6 +1,7 @@
 // Stand-in for the ArkoBiometric fingerprint reader SDK and its reader: each StartCapture() takes
 // the next image (in name order) of the folder named by the environment variable
-// LSM_FINGERPRINT_DIR, and its template is a 16x16 grey-level grid of the picture.
+// LSM_FINGERPRINT_DIR (from the first again when the variable names another folder), and its
+// template is a 16x16 grey-level grid of the picture.
 using System;
 using System.Drawing;
 using System.IO;
@@ -19,6 +20,7 @@ namespace ArkoBiometric
     {
         public const int GridSize = 16;
         private static int nextImage;
+        private static string lastDir;
         private static readonly object sync = new object();
 
         public event EventHandler CapturedCompleted;
@@ -38,7 +40,12 @@ namespace ArkoBiometric
             {
                 string file;
                 lock (sync)
+                {
+                    if (dir != lastDir)
+                        nextImage = 0;
+                    lastDir = dir;
                     file = files[nextImage++ % files.Length];
+                }
                 byte[] image = File.ReadAllBytes(file);
                 CapturedSubject = new CapturedSubject(image, ComputeTemplate(image));
             }
