@@ -38,6 +38,7 @@ namespace LocalServiceManager
         private bool finished;
         public RegisterFingersResponse registerResponse;
         public FingerMatchResponse matchResponse;
+        public bool identifying; // set by IdentifyFinger: the flow is Identify(), one scan searched among all owners
         /// <summary>
         /// Static, so it is shared by every instance of the form; each flow resets it at its start
         /// and the acquisition loop reads it to abort.
@@ -64,9 +65,11 @@ namespace LocalServiceManager
 
         private void FingerPrintForm_Shown(object sender, EventArgs e)
         {
-            // A null, empty or whitespace id selects enrollment; any other value selects
-            // verification.
-            if (string.IsNullOrWhiteSpace(ownerId))
+            // Unless identifying, a null, empty or whitespace id selects enrollment; any other
+            // value selects verification.
+            if (identifying)
+                Identify();
+            else if (string.IsNullOrWhiteSpace(ownerId))
                 Register();
             else
                 this.Verify();
@@ -83,8 +86,8 @@ namespace LocalServiceManager
         }
 
         /// <summary>
-        /// Searches the service for any owner of one scan; a non-null response means the finger is
-        /// already enrolled, so that is shown as failure.
+        /// Searches the service for any owner of one scan; a response with an owner means the finger
+        /// is already enrolled, so that is shown as failure.
         /// </summary>
         void Identify()
         {
@@ -115,7 +118,7 @@ namespace LocalServiceManager
             Application.DoEvents();
             matchResponse = FingerprintHelper.Identify(fingerprint.Template, localSettings.fingerprintSettings.serviceUrl);
 
-            if (matchResponse != null)
+            if (matchResponse.OwnerId != null)
             {
                 statusLabel.Text = LocalResourceManager.GetString("AlreadyRegistered") + matchResponse.Owner;
                 MessageBox.Show(LocalResourceManager.GetString("AlreadyRegistered") + matchResponse.Owner);
@@ -338,7 +341,9 @@ namespace LocalServiceManager
             this.radProgressBar.Value1 = 0;
             this.registerResponse = new RegisterFingersResponse();
             Application.DoEvents();
-            if (string.IsNullOrWhiteSpace(ownerId))
+            if (identifying)
+                Identify();
+            else if (string.IsNullOrWhiteSpace(ownerId))
                 Register();
             else
                 Verify();

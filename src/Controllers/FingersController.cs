@@ -16,7 +16,7 @@ namespace LocalServiceManager.Controllers
             FingerMatchResponse matchResponse = null;
             if (MainForm.SettingsManager.appSettings.IsFingerprintEnabled)
             {
-                using (FingerPrintForm form = new FingerPrintForm(null))
+                using (FingerPrintForm form = new FingerPrintForm(null) { identifying = true })
                 {
                     form.ShowDialog();
                     if (!form.matchResponse.CancelByUser)
