@@ -68,7 +68,9 @@ namespace LocalServiceManager.Tests
                 Type type = box.GetType();
                 string text = (string)type.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
                 var buttons = (Button[])type.GetField("buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                buttons.First(b => b != null && b.DialogResult == answer).PerformClick();
+                // Mono's message box buttons set the box's result in their Click handler and keep
+                // DialogResult.None themselves; each one's text is the name of its answer.
+                buttons.First(b => b != null && b.Text == answer.ToString()).PerformClick();
                 return text;
             });
         }
