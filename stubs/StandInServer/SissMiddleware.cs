@@ -56,16 +56,17 @@ namespace StandInServer
             Soap.Reply(context, 200, "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>" + envelope.ToString(SaveOptions.DisableFormatting), Latin1);
         }
 
-        /// <summary>The card holder, from the certificate readable without the PIN.</summary>
+        /// <summary>The card holder, from the certificate readable without the PIN (serialNumber TINIT-&lt;fiscal code&gt;).</summary>
         private static XElement CommonName()
         {
             X509Certificate2 card = SmartCardFile.ReadCertificate() ?? throw new IOException("No smart card in the reader.");
+            string fiscalCode = SmartCardFile.SubjectValue(card, "SERIALNUMBER");
             return new XElement("datiRisposta",
                 new XElement("commonName", card.GetNameInfo(X509NameType.SimpleName, false)),
                 new XElement("dettagliCommonName",
                     new XElement("cognome", SmartCardFile.SubjectValue(card, "SN")),
                     new XElement("nome", SmartCardFile.SubjectValue(card, "G")),
-                    new XElement("codiceFiscale", SmartCardFile.SubjectValue(card, "SERIALNUMBER"))));
+                    new XElement("codiceFiscale", fiscalCode != null && fiscalCode.StartsWith("TINIT-") ? fiscalCode.Substring(6) : fiscalCode)));
         }
 
         private XElement RequestSignature(XElement dati)
