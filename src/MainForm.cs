@@ -108,6 +108,9 @@ namespace LocalServiceManager
             #region manager API
             //oggetto di configurazione serve per la configurazione e istanziazione il service
             var config = new System.Web.Http.SelfHost.HttpSelfHostConfiguration(localEndPoint);
+            // Under Mono every waiting receive holds a thread-pool thread: the default (100 per processor)
+            // fills the pool and starves the downloads, uploads and tasks the jobs run.
+            config.MaxConcurrentRequests = 16;
 
 
             config.Routes.MapHttpRoute(
