@@ -108,6 +108,10 @@ namespace LocalServiceManager
             #region manager API
             //oggetto di configurazione serve per la configurazione e istanziazione il service
             var config = new System.Web.Http.SelfHost.HttpSelfHostConfiguration(localEndPoint);
+            // Under Mono every pending receive holds a thread-pool thread, and the server keeps
+            // MaxConcurrentRequests receives pending (100 per processor by default): they fill
+            // Mono's thread pool and the server stops answering. A few are enough here.
+            config.MaxConcurrentRequests = 16;
 
 
             config.Routes.MapHttpRoute(
