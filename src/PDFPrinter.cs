@@ -31,7 +31,9 @@ namespace LocalServiceManager
         {
             if (_AppDomain == null)
             {
-                _AppDomain = AppDomain.CreateDomain(string.Format("ProcessingPrinterDomain_{0}", DateTime.Now.Ticks));
+                // The setup of the current domain is passed on: Mono otherwise gives the new domain the default
+                // domain's, whose folder may not hold this program (e.g. when it is hosted).
+                _AppDomain = AppDomain.CreateDomain(string.Format("ProcessingPrinterDomain_{0}", DateTime.Now.Ticks), null, AppDomain.CurrentDomain.SetupInformation);
                 _PrintedPagesCounter = 0;
             }
 
