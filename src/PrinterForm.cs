@@ -882,7 +882,9 @@ namespace LocalServiceManager
 
         private void UpdateUI(Action Act)
         {
-            if (this.InvokeRequired)
+            // Without a window handle (queue window never shown, or closed) there is nothing to invoke
+            // on; Mono still answers InvokeRequired from the thread that once created it.
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 // BeginInvoke does not wait, so grid changes from worker threads are applied later
                 // on the UI thread, in the order they were posted.
