@@ -68,7 +68,8 @@ namespace LocalServiceManager.Tests
                 Type type = box.GetType();
                 string text = (string)type.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
                 var buttons = (Button[])type.GetField("buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                buttons.First(b => b != null && b.DialogResult == answer).PerformClick();
+                // Mono's message box buttons set the result in their click handler: their text names it.
+                buttons.First(b => b != null && (b.DialogResult == answer || b.Text == answer.ToString())).PerformClick();
                 return text;
             });
         }
