@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace System.Printing
 {
-    public enum EnumeratedPrintQueueTypes { Local, Connections, Shared, Queued }
+    public enum EnumeratedPrintQueueTypes { Local, Connections }
 
     public class PrintQueue
     {
