@@ -29,10 +29,6 @@ namespace LocalServiceManager.Tests
             configuration.AppSettings.Settings.Add("LocalServiceManagerEndPointPort", port.ToString());
             BaseUrl = "http://localhost:" + port + "/LocalServiceManager/LocalApi/";
 
-            // Under Mono the self-host keeps one blocked pool thread per pending receive (up to
-            // 100 per processor), which exhausts Mono's default pool within minutes: leave room.
-            ThreadPool.SetMaxThreads(1000, 1000);
-            ThreadPool.SetMinThreads(300, 300);
             log4net.Config.XmlConfigurator.Configure();
             var started = new ManualResetEventSlim();
             Exception failure = null;
