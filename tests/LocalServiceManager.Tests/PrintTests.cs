@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -65,7 +64,7 @@ namespace LocalServiceManager.Tests
         [Fact]
         public void PrintUrlPrintsTheDownloadedPdfOnTheQueue()
         {
-            web.Put("report.pdf", Pdf(token, 2), "application/pdf");
+            web.Put("report.pdf", TestFiles.Pdf(token, 2), "application/pdf");
 
             var response = PostPrint(new { Type = "PrintUrl", CommandUrl = web.Url("report.pdf"), CommandDescription = token, PrinterName = Queue });
 
@@ -77,8 +76,8 @@ namespace LocalServiceManager.Tests
         public void InvokeUrlAndPrintGetsTheReportListAndPrintsEachReport()
         {
             MainForm.SettingsManager.localSettings.printSettings.ReportPrintersByName = new List<RepPrintersByName> { new RepPrintersByName("Lab", Queue) };
-            web.Put("a.pdf", Pdf(token, 2), "application/pdf");
-            web.Put("b.pdf", Pdf(token, 1), "application/pdf");
+            web.Put("a.pdf", TestFiles.Pdf(token, 2), "application/pdf");
+            web.Put("b.pdf", TestFiles.Pdf(token, 1), "application/pdf");
             // The second report names no printer: its report name leads to the queue.
             web.Put("reports", JsonConvert.SerializeObject(new object[]
             {
@@ -112,7 +111,7 @@ namespace LocalServiceManager.Tests
         [Fact]
         public void LongPdfIsPrintedInBatchesOfTenPages()
         {
-            web.Put("long.pdf", Pdf(token, 12), "application/pdf");
+            web.Put("long.pdf", TestFiles.Pdf(token, 12), "application/pdf");
 
             PostPrint(new { Type = "PrintUrl", CommandUrl = web.Url("long.pdf"), CommandDescription = token, PrinterName = Queue });
 
@@ -147,7 +146,7 @@ namespace LocalServiceManager.Tests
             Assert.Equal("No printer is set.", Warning(new { CommandUrl = web.Url("reports") }));
 
             // One command with a printer is enough for the call to succeed; the first failure is still shown.
-            web.Put("report.pdf", Pdf(token, 1), "application/pdf");
+            web.Put("report.pdf", TestFiles.Pdf(token, 1), "application/pdf");
             string warning = Warning(new object[]
             {
                 new { Type = "PrintUrl", CommandUrl = web.Url("report.pdf"), CommandDescription = token, PrinterName = Queue },
@@ -203,7 +202,7 @@ namespace LocalServiceManager.Tests
                 Ui.On(queue, queue.Close);
 
                 // Once the window is closed, print jobs are still taken.
-                web.Put("report.pdf", Pdf(token, 1), "application/pdf");
+                web.Put("report.pdf", TestFiles.Pdf(token, 1), "application/pdf");
                 Assert.True(PostPrint(new { Type = "PrintUrl", CommandUrl = web.Url("report.pdf"), PrinterName = Queue }).IsSuccessStatusCode);
                 Assert.Equal(new[] { 1 }, PrintedPages(token, 1));
             }
@@ -217,7 +216,7 @@ namespace LocalServiceManager.Tests
         public void DisabledPrintingShowsAMessageAndPrintsNothing()
         {
             MainForm.SettingsManager.appSettings.IsPrintEnabled = false;
-            web.Put("report.pdf", Pdf(token, 1), "application/pdf");
+            web.Put("report.pdf", TestFiles.Pdf(token, 1), "application/pdf");
 
             foreach (string route in new[] { "Print", "GetWorkStationPrinters" })
             {
@@ -310,33 +309,6 @@ namespace LocalServiceManager.Tests
                 process.WaitForExit();
                 return process.ExitCode == 0;
             }
-        }
-
-        /// <summary>A PDF whose every page shows the text and the page number.</summary>
-        private static byte[] Pdf(string text, int pageCount)
-        {
-            var objects = new List<string> { "<< /Type /Catalog /Pages 2 0 R >>", null, "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>" };
-            var kids = new List<string>();
-            for (int i = 1; i <= pageCount; i++)
-            {
-                string content = $"BT /F1 24 Tf 72 720 Td ({text} page {i}) Tj ET";
-                objects.Add($"<< /Length {content.Length} >>\nstream\n{content}\nendstream");
-                objects.Add($"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 3 0 R >> >> /Contents {objects.Count} 0 R >>");
-                kids.Add(objects.Count + " 0 R");
-            }
-            objects[1] = $"<< /Type /Pages /Kids [{string.Join(" ", kids)}] /Count {pageCount} >>";
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var offsets = new List<int>();
-            for (int i = 0; i < objects.Count; i++)
-            {
-                offsets.Add(pdf.Length);
-                pdf.Append($"{i + 1} 0 obj\n{objects[i]}\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append($"xref\n0 {objects.Count + 1}\n0000000000 65535 f \n");
-            offsets.ForEach(o => pdf.Append(o.ToString("D10", CultureInfo.InvariantCulture)).Append(" 00000 n \n"));
-            pdf.Append($"trailer\n<< /Size {objects.Count + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
-            return Encoding.ASCII.GetBytes(pdf.ToString());
         }
     }
 }

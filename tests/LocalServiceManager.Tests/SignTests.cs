@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -26,10 +25,7 @@ namespace LocalServiceManager.Tests
         {
             this.program = program;
             Directory.CreateDirectory(folder);
-            Openssl("req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 30 -subj \"/CN=ROSSI MARIO/SN=ROSSI/GN=MARIO/serialNumber=TINIT-RSSMRA80A01H501U\"");
-            Openssl("pkcs12 -export -in cert.pem -inkey key.pem -out card.p12 -passout pass:" + Pin + " -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
-            Openssl("x509 -in cert.pem -outform DER -out card.cer");
-            Environment.SetEnvironmentVariable("LSM_SMARTCARD", Path.Combine(folder, "card.p12"));
+            Environment.SetEnvironmentVariable("LSM_SMARTCARD", TestFiles.Card(folder, Pin, "TINIT-RSSMRA80A01H501U"));
         }
 
         public void Dispose()
@@ -38,44 +34,12 @@ namespace LocalServiceManager.Tests
             Directory.Delete(folder, true);
         }
 
-        private void Openssl(string arguments)
-        {
-            var start = new ProcessStartInfo("openssl", arguments) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardError = true };
-            using (Process process = Process.Start(start))
-            {
-                string error = process.StandardError.ReadToEnd();
-                process.WaitForExit();
-                Assert.True(process.ExitCode == 0, error);
-            }
-        }
-
         private JObject Post(string route, string json) => JObject.Parse(program.Post(route, json).Content.ReadAsStringAsync().Result);
 
         private Task<HttpResponseMessage> PostAsync(string route, object body) =>
             program.Client.PostAsync(route, new StringContent(JObject.FromObject(body).ToString(), Encoding.UTF8, "application/json"));
 
         private static JObject Result(Task<HttpResponseMessage> post) => JObject.Parse(post.Result.Content.ReadAsStringAsync().Result);
-
-        /// <summary>A one-page PDF showing the text.</summary>
-        private static byte[] Pdf(string text)
-        {
-            string content = "BT /F1 24 Tf 72 720 Td (" + text + ") Tj ET";
-            string[] objects =
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 5 0 R >> >> /Contents 4 0 R >>",
-                "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
-            };
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var offsets = objects.Select((o, i) => { int at = pdf.Length; pdf.Append(i + 1).Append(" 0 obj\n").Append(o).Append("\nendobj\n"); return at; }).ToList();
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 6\n0000000000 65535 f \n");
-            offsets.ForEach(at => pdf.Append(at.ToString("D10")).Append(" 00000 n \n"));
-            pdf.Append("trailer\n<< /Size 6 /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-            return Encoding.ASCII.GetBytes(pdf.ToString());
-        }
 
         /// <summary>Answers the PIN dialog once it is modal (SignController shows and hides it first).</summary>
         private static void AnswerPin(string pin)
@@ -96,7 +60,7 @@ namespace LocalServiceManager.Tests
             using (var server = new TestWebServer())
             {
                 string name = Guid.NewGuid().ToString("N");
-                byte[][] files = { Pdf("Report one"), Pdf("Report two") };
+                byte[][] files = { TestFiles.Pdf("Report one"), TestFiles.Pdf("Report two") };
                 server.Put(name + "1.pdf", files[0], "application/pdf");
                 server.Put(name + "2.pdf", files[1], "application/pdf");
                 Task<HttpResponseMessage> post = PostAsync("Sign", new
@@ -140,7 +104,7 @@ namespace LocalServiceManager.Tests
             signSettings.Reason = "Refertato";
             string source = Path.Combine(folder, "report.pdf"), signedFolder = Path.Combine(folder, "signed");
             Directory.CreateDirectory(signedFolder);
-            File.WriteAllBytes(source, Pdf("Report"));
+            File.WriteAllBytes(source, TestFiles.Pdf("Report"));
             try
             {
                 Task<HttpResponseMessage> post = PostAsync("PAdESSign", new
@@ -173,7 +137,7 @@ namespace LocalServiceManager.Tests
         public void DeclinedPreviewAnswersNoFirmaAndEmptyPinAnswersNoPin()
         {
             string source = Path.Combine(folder, "declined.pdf");
-            File.WriteAllBytes(source, Pdf("Declined"));
+            File.WriteAllBytes(source, TestFiles.Pdf("Declined"));
             object request = new { Request = new { Pin, ShowPreview = true, UploadUri = folder, FilesToSign = new[] { new { ID = "1", FileName = source } } } };
 
             Task<HttpResponseMessage> post = PostAsync("Sign", request);
@@ -200,7 +164,7 @@ namespace LocalServiceManager.Tests
             Assert.Equal(5, (int)wrong["ErrorCode"]); // PIN_ERRATO
 
             string source = Path.Combine(folder, "wrong.pdf");
-            File.WriteAllBytes(source, Pdf("Wrong"));
+            File.WriteAllBytes(source, TestFiles.Pdf("Wrong"));
             JObject info = Result(PostAsync("Sign", new { Request = new { Pin = "99999", UploadUri = folder, FilesToSign = new[] { new { ID = "1", FileName = source } } } }));
             Assert.Equal(5, (int)info["ErrorCode"]);
             Assert.Equal(0, (int)info["NumSuccess"]);

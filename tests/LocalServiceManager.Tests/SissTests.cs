@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.Pkcs;
@@ -35,10 +34,7 @@ namespace LocalServiceManager.Tests
         {
             this.program = program;
             Directory.CreateDirectory(folder);
-            OpenSsl("req -x509 -newkey rsa:2048 -nodes -days 30 -keyout key.pem -out cert.pem -subj \"/CN=ROSSI MARIO/SN=ROSSI/GN=MARIO/serialNumber=TINIT-RSSMRA80A01F205X\"");
-            OpenSsl("pkcs12 -export -in cert.pem -inkey key.pem -out card.p12 -passout pass:1234 -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
-            OpenSsl("x509 -in cert.pem -outform DER -out card.cer");
-            Environment.SetEnvironmentVariable("LSM_SMARTCARD", Path.Combine(folder, "card.p12"));
+            Environment.SetEnvironmentVariable("LSM_SMARTCARD", TestFiles.Card(folder, "1234"));
             Environment.SetEnvironmentVariable("LSM_SMARTCARD_PIN", "1234");
             int port = TestWebServer.FreePort();
             middleware = StandInServer.Server.Start(new[] { "--siss", port.ToString() });
@@ -54,16 +50,6 @@ namespace LocalServiceManager.Tests
             Environment.SetEnvironmentVariable("LSM_SMARTCARD", null);
             Environment.SetEnvironmentVariable("LSM_SMARTCARD_PIN", null);
             Directory.Delete(folder, true);
-        }
-
-        private void OpenSsl(string arguments)
-        {
-            using (var process = Process.Start(new ProcessStartInfo("openssl", arguments) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardError = true }))
-            {
-                string error = process.StandardError.ReadToEnd();
-                process.WaitForExit();
-                Assert.True(process.ExitCode == 0, error);
-            }
         }
 
         private T Post<T>(string route, object body) =>

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -30,20 +29,8 @@ namespace LocalServiceManager.Tests
             public Gateway()
             {
                 Directory.CreateDirectory(Folder);
-                OpenSsl("req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 30 -subj \"/CN=ROSSI MARIO/SN=ROSSI/GN=MARIO/serialNumber=RSSMRA80A01F205X\"");
-                OpenSsl("pkcs12 -export -in cert.pem -inkey key.pem -out card.p12 -passout pass:1234 -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
-                OpenSsl("x509 -in cert.pem -outform DER -out card.cer");
+                TestFiles.Card(Folder, "1234", "RSSMRA80A01F205X");
                 server = Server.Start(new[] { "--sissway", Port.ToString() });
-            }
-
-            private void OpenSsl(string arguments)
-            {
-                var start = new ProcessStartInfo("openssl", arguments) { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardError = true };
-                using (Process process = Process.Start(start))
-                {
-                    process.StandardError.ReadToEnd();
-                    process.WaitForExit();
-                }
             }
 
             public void Dispose()
