@@ -311,7 +311,9 @@ namespace LocalServiceManager
                         destinationUri = CombineInFolder(destinationUri, destinationFileName);
                     }
                     log.DebugFormat("UploadingFile using copy fileToUpload: {0}, destination: {1}", fileToUpload, destinationUri);
-                    File.Copy(fileToUpload, destinationUri, true);
+                    // A file already in place is left as it is: Mono empties a file copied onto itself.
+                    if (Path.GetFullPath(fileToUpload) != Path.GetFullPath(destinationUri))
+                        File.Copy(fileToUpload, destinationUri, true);
                 }
                 else
                 {
