@@ -43,13 +43,11 @@ namespace SignHelper.CompEd
             {
                 if (certificate == null)
                     return null;
-                // The serial number of a natural person may carry the ETSI prefix of a tax identifier.
-                string fiscalCode = SmartCardFile.SubjectValue(certificate, "SERIALNUMBER");
                 return new SmartCardData
                 {
                     UserLastName = SmartCardFile.SubjectValue(certificate, "SN"),
                     UserFirstName = SmartCardFile.SubjectValue(certificate, "G"),
-                    UserFiscalCode = fiscalCode != null && fiscalCode.StartsWith("TINIT-") ? fiscalCode.Substring(6) : fiscalCode,
+                    UserFiscalCode = SmartCardFile.FiscalCode(certificate),
                 };
             }
         }

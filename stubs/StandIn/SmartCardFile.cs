@@ -59,6 +59,13 @@ namespace StandIn
                 .FirstOrDefault();
         }
 
+        /// <summary>The holder's fiscal code: the subject's serial number, without the ETSI prefix of a tax identifier.</summary>
+        public static string FiscalCode(X509Certificate2 certificate)
+        {
+            string serialNumber = SubjectValue(certificate, "SERIALNUMBER");
+            return serialNumber != null && serialNumber.StartsWith("TINIT-") ? serialNumber.Substring(6) : serialNumber;
+        }
+
         /// <summary>A CMS signature of the content with the card's key: attached (P7M) or detached.</summary>
         public static byte[] SignCms(byte[] content, X509Certificate2 key, bool detached)
         {

@@ -69,14 +69,13 @@ namespace StandInServer
         private static object Operator()
         {
             X509Certificate2 card = SmartCardFile.ReadCertificate() ?? throw new IOException("No smart card in the reader.");
-            string fiscalCode = SmartCardFile.SubjectValue(card, "SERIALNUMBER");
             return new[]
             {
                 new XElement("commonName", card.GetNameInfo(X509NameType.SimpleName, false)),
                 new XElement("dettagliCommonName",
                     new XElement("cognome", SmartCardFile.SubjectValue(card, "SN")),
                     new XElement("nome", SmartCardFile.SubjectValue(card, "G")),
-                    new XElement("codiceFiscale", fiscalCode != null && fiscalCode.StartsWith("TINIT-") ? fiscalCode.Substring(6) : fiscalCode)),
+                    new XElement("codiceFiscale", SmartCardFile.FiscalCode(card))),
                 new XElement("statoPDL", "A"),
             };
         }
