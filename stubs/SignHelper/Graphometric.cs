@@ -26,14 +26,9 @@ namespace SignHelper.Graphometric
 
     public class SignGraphometric
     {
-        public SignGraphometric(bool isTabletPC, int model)
-        {
-            IsTabletPC = isTabletPC;
-            Model = model;
-        }
+        /// <summary>The device type and model do not change what the stand-in tablet does.</summary>
+        public SignGraphometric(bool isTabletPC, int model) { }
 
-        public bool IsTabletPC { get; }
-        public int Model { get; }
         public SignLayoutInfo SignLayout { get; } = new SignLayoutInfo();
         /// <summary>The certificate subject for which the signature data is kept.</summary>
         public string SelectedReader { get; set; }

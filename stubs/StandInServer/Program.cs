@@ -9,8 +9,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
+using System.Xml.Linq;
+using StandIn;
 
 namespace StandInServer
 {
@@ -86,6 +89,32 @@ namespace StandInServer
     /// <summary>Reading requests and writing replies.</summary>
     public static class Soap
     {
+        public static readonly XNamespace Env = "http://schemas.xmlsoap.org/soap/envelope/";
+
+        /// <summary>
+        /// Answers an ISO-8859-1 SOAP envelope around the body, with HTTP 200 also for a fault: the
+        /// program reads faults from the body of a successful reply.
+        /// </summary>
+        public static void ReplyEnvelope(HttpListenerContext context, XElement body)
+        {
+            var envelope = new XElement(Env + "Envelope", new XAttribute(XNamespace.Xmlns + "SOAP-ENV", Env), new XElement(Env + "Body", body));
+            Reply(context, 200, "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>" + envelope.ToString(SaveOptions.DisableFormatting), Encoding.GetEncoding("ISO-8859-1"));
+        }
+
+        /// <summary>The operator's common name and details, read from the card's certificate without the PIN.</summary>
+        public static XElement[] CardHolder()
+        {
+            X509Certificate2 card = SmartCardFile.ReadCertificate() ?? throw new IOException("No smart card in the reader.");
+            return new[]
+            {
+                new XElement("commonName", card.GetNameInfo(X509NameType.SimpleName, false)),
+                new XElement("dettagliCommonName",
+                    new XElement("cognome", SmartCardFile.SubjectValue(card, "SN")),
+                    new XElement("nome", SmartCardFile.SubjectValue(card, "G")),
+                    new XElement("codiceFiscale", SmartCardFile.FiscalCode(card))),
+            };
+        }
+
         public static string ReadBody(HttpListenerContext context, Encoding encoding)
         {
             using (var reader = new StreamReader(context.Request.InputStream, encoding))

@@ -19,8 +19,7 @@ namespace StandInServer
 {
     public class SissMiddleware : IService
     {
-        private static readonly XNamespace Env = "http://schemas.xmlsoap.org/soap/envelope/";
-        private static readonly Encoding Latin1 = Encoding.GetEncoding("ISO-8859-1");
+        private static readonly XNamespace Env = Soap.Env;
 
         // The documents of the batch being filled by richiediFirmaDocumento; then, once the batch
         // is closed, its signed documents by identifier (null where the signature was refused).
@@ -52,21 +51,11 @@ namespace StandInServer
                 body = new XElement(Env + "Fault", new XElement("faultcode", "SOAP-ENV:Server"), new XElement("faultstring", ex.Message),
                     new XElement("detail", new XElement("faultDetail", new XElement("errorStack", ex.ToString()))));
             }
-            var envelope = new XElement(Env + "Envelope", new XAttribute(XNamespace.Xmlns + "SOAP-ENV", Env), new XElement(Env + "Body", body));
-            Soap.Reply(context, 200, "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>" + envelope.ToString(SaveOptions.DisableFormatting), Latin1);
+            Soap.ReplyEnvelope(context, body);
         }
 
         /// <summary>The card holder, from the certificate readable without the PIN (serialNumber TINIT-&lt;fiscal code&gt;).</summary>
-        private static XElement CommonName()
-        {
-            X509Certificate2 card = SmartCardFile.ReadCertificate() ?? throw new IOException("No smart card in the reader.");
-            return new XElement("datiRisposta",
-                new XElement("commonName", card.GetNameInfo(X509NameType.SimpleName, false)),
-                new XElement("dettagliCommonName",
-                    new XElement("cognome", SmartCardFile.SubjectValue(card, "SN")),
-                    new XElement("nome", SmartCardFile.SubjectValue(card, "G")),
-                    new XElement("codiceFiscale", SmartCardFile.FiscalCode(card))));
-        }
+        private static XElement CommonName() => new XElement("datiRisposta", Soap.CardHolder());
 
         private XElement RequestSignature(XElement dati)
         {

@@ -17,7 +17,7 @@ namespace StandInServer
 {
     public class SisswayGateway : IService
     {
-        private static readonly XNamespace Env = "http://schemas.xmlsoap.org/soap/envelope/";
+        private static readonly XNamespace Env = Soap.Env;
         private static readonly XName Operatore = XName.Get("REF.operatore", "http://www.crs.lombardia.it/schemas/SISSWAY/2007-01/operatore/");
         private static readonly XName FirmaMarcaDocumenti = XName.Get("REF.firmaMarcaDocumenti", "http://santer.it/schemas/SISSWAY/2007-01/firmaMarcaDocumenti/");
         private static readonly XName ConsultaStorico = XName.Get("CON.consultaStorico", "http://www.crs.lombardia.it/schemas/SISSWAY/2010-01/consultaStorico/");
@@ -60,25 +60,11 @@ namespace StandInServer
             {
                 body = new XElement(Env + "Fault", new XElement("faultcode", "SOAP-ENV:Server"), new XElement("faultstring", ex.Message));
             }
-            var envelope = new XElement(Env + "Envelope", new XAttribute(XNamespace.Xmlns + "SOAP-ENV", Env), new XElement(Env + "Body", body));
-            Soap.Reply(context, 200, "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>" + envelope.ToString(SaveOptions.DisableFormatting),
-                Encoding.GetEncoding("ISO-8859-1"));
+            Soap.ReplyEnvelope(context, body);
         }
 
         /// <summary>The card holder, read from the card's certificate without the PIN.</summary>
-        private static object Operator()
-        {
-            X509Certificate2 card = SmartCardFile.ReadCertificate() ?? throw new IOException("No smart card in the reader.");
-            return new[]
-            {
-                new XElement("commonName", card.GetNameInfo(X509NameType.SimpleName, false)),
-                new XElement("dettagliCommonName",
-                    new XElement("cognome", SmartCardFile.SubjectValue(card, "SN")),
-                    new XElement("nome", SmartCardFile.SubjectValue(card, "G")),
-                    new XElement("codiceFiscale", SmartCardFile.FiscalCode(card))),
-                new XElement("statoPDL", "A"),
-            };
-        }
+        private static object Operator() => Soap.CardHolder().Append(new XElement("statoPDL", "A")).ToArray();
 
         /// <summary>Each document's content signed with the card as an attached CMS (.p7m), or refused without the PIN.</summary>
         private static object Sign(XElement request)
