@@ -275,11 +275,18 @@ namespace LocalServiceManager
                             client.Headers.Add("destinationFileName", destinationFileName);
                         }
                         // WebClient.UploadFile needs a path, so the bytes are first written to a
-                        // temp file.
+                        // temp file, deleted once sent.
                         string localfileName = Path.GetTempFileName();
-                        File.WriteAllBytes(localfileName, bytes);
-                        log.DebugFormat("UploadingData using POST destination: {0} to {1}", destinationUri,localfileName);                        
-                        client.UploadFile(destinationUri, "POST", localfileName);
+                        try
+                        {
+                            File.WriteAllBytes(localfileName, bytes);
+                            log.DebugFormat("UploadingData using POST destination: {0} to {1}", destinationUri,localfileName);                        
+                            client.UploadFile(destinationUri, "POST", localfileName);
+                        }
+                        finally
+                        {
+                            DeleteFile(localfileName);
+                        }
                     }
                 }
             }
@@ -292,8 +299,8 @@ namespace LocalServiceManager
             log.Debug("UploadData.END");
         }
         /// <summary>
-        /// A failure is logged but not rethrown, so callers get no error. The source file is still
-        /// deleted when deleteFileOnComplete is true, even after a failed upload.
+        /// A failure is logged and rethrown. The source file is deleted when deleteFileOnComplete
+        /// is true, only after a successful upload.
         /// </summary>
         public static void UploadFile(string destinationUri, string fileToUpload, string destinationFileName = null, bool deleteFileOnComplete = false, Dictionary<string, string> headers = null)
         {
@@ -335,18 +342,16 @@ namespace LocalServiceManager
                         client.UploadFile(destinationUri, "POST", fileToUpload);
                     }
                 }
+                if (deleteFileOnComplete)
+                {
+                    DeleteFile(fileToUpload);
+                }
             }
             catch (Exception ex)
             {
 
                 log.Error(ex);
-            }
-            finally
-            {
-                if (deleteFileOnComplete)
-                {
-                    DeleteFile(fileToUpload);
-                }
+                throw;
             }
             log.Debug("UploadFile.END");
         }
@@ -399,7 +404,8 @@ namespace LocalServiceManager
 
         /// <summary>
         /// Path.GetTempFileName creates an empty .tmp file. Changing the extension returns a
-        /// different path, so the download writes to a new file beside it.
+        /// different path, so the download writes to a new file beside it and the .tmp file is
+        /// deleted.
         /// </summary>
         private static string GetTempFileName(string ext = "")
         {
@@ -408,6 +414,7 @@ namespace LocalServiceManager
             
             if (!string.IsNullOrWhiteSpace(ext))
             {
+                DeleteFile(fileName);
                 fileName = Path.ChangeExtension(fileName, ext);
             }
             

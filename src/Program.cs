@@ -105,23 +105,24 @@ namespace LocalServiceManager
     private static bool KillProcess(Process runningProcess)
     {
       bool result = false;
-      // A process that is null or has already exited counts as gone, so it does not block startup.
-      if (runningProcess != null && !runningProcess.HasExited)
+      try
       {
-        try
+        // A process that is null or has already exited counts as gone, so it does not block startup;
+        // one that cannot be looked at (another user's) counts as a failure.
+        if (runningProcess != null && !runningProcess.HasExited)
         {
           runningProcess.Kill();
           // Waits up to 10 seconds; a process still alive after that counts as a failure.
           result = runningProcess.WaitForExit(10000);
         }
-        catch (Exception ex)
-        {
-          log.Error(ex);
-          result = false;
-        }
+        else
+          result = true;
       }
-      else
-        result = true;
+      catch (Exception ex)
+      {
+        log.Error(ex);
+        result = false;
+      }
 
       return result;
     }
@@ -147,8 +148,8 @@ namespace LocalServiceManager
     {
       try
       {
-        RegistryKey myKey = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Zones\1");
-        myKey.SetValue("1406", "0", RegistryValueKind.DWord);
+        using (RegistryKey myKey = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Zones\1"))
+          myKey.SetValue("1406", "0", RegistryValueKind.DWord);
       }
       catch (Exception ex)
       {
@@ -158,8 +159,8 @@ namespace LocalServiceManager
 
       try
       {
-        RegistryKey myKey = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Zones\2");
-        myKey.SetValue("1406", "0", RegistryValueKind.DWord);
+        using (RegistryKey myKey = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings\Zones\2"))
+          myKey.SetValue("1406", "0", RegistryValueKind.DWord);
       }
       catch (Exception ex)
       {

@@ -751,15 +751,14 @@ namespace LocalServiceManager
         }
 
         /// <summary>
-        /// Order matters. The update manager config and the common settings are written first. If
-        /// fillLocalSettings then throws on bad input, those two are already saved and the local
-        /// settings are not. Redisplaying before applying TLS shows exactly what was stored.
+        /// Order matters. fillLocalSettings runs first: if it throws on bad input, nothing is
+        /// written. Redisplaying before applying TLS shows exactly what was stored.
         /// </summary>
         private void saveSettings() {
+            fillLocalSettings();
             this.WriteUpdateManagerConfiguration();
             CommonSettings.WriteConfiguration(this.commonSettings);
 
-            fillLocalSettings();
             // The local settings go to the scope just chosen with the radio buttons. Switching
             // scope writes to the other location rather than moving the old file.
             LocalSettings.WriteConfiguration(this.commonSettings.AllUsers, this.localSettings);
@@ -820,14 +819,24 @@ namespace LocalServiceManager
             this.winrgTextbox.Focus();
 
             // Both branches save. They differ only in the scope flag that is set first.
-            if (allUsersRadioButton.IsChecked)
+            try
             {
-                commonSettings.AllUsers = true;
-                saveSettings();
+                if (allUsersRadioButton.IsChecked)
+                {
+                    commonSettings.AllUsers = true;
+                    saveSettings();
+                }
+                else {
+                    commonSettings.AllUsers = false;
+                    saveSettings();
+                }
             }
-            else {
-                commonSettings.AllUsers = false;
-                saveSettings();
+            catch (Exception ex)
+            {
+                // A value that is not valid (e.g. a number field with text) saves nothing.
+                log.Error(ex);
+                MessageBox.Show(ex.Message, LocalResourceManager.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
             MessageBox.Show(LocalResourceManager.GetString("ValuesSaved"), 
                 LocalResourceManager.GetString("Warning"), 

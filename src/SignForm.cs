@@ -523,6 +523,7 @@ namespace LocalServiceManager
                 response.Result = false;
                 response.ErrorCode = SignResponse.ErrorsCode.GENERIC_ERROR;
                 this.UpdateProgressAction("Completedwitherror");
+                completionSource.TrySetResult(false);
             }
 
             log.Debug("Sign.END");
@@ -550,13 +551,24 @@ namespace LocalServiceManager
             string destinationFile = request.UploadUri;
             if (string.IsNullOrEmpty(destinationFile))
             {
-                destinationFile = request.FilesToSign.Where(f => f.ID.Equals(e.SignObject.ID)).Select(f => f.SignedFileName).FirstOrDefault();
+                destinationFile = request.FilesToSign.Where(f => f.ID == e.SignObject.ID).Select(f => f.SignedFileName).FirstOrDefault();
             }
             
             /// Carica il file firmato
             log.DebugFormat("Uploading signed file: {0}, Signed: {1}, UploadUri: {2}, DestinationPath: {3}, DestinationFileName: {4}",
                 e.SignObject.FilenameInput, e.SignObject.FilenameOutput, destinationFile, request.DestinationPath, Path.GetFileName(e.SignObject.FilenameOutput));
-            Helpers.UploadFile(destinationFile, e.SignObject.FilenameOutput, Path.GetFileName(e.SignObject.FilenameOutput), false, headers);
+            try
+            {
+                Helpers.UploadFile(destinationFile, e.SignObject.FilenameOutput, Path.GetFileName(e.SignObject.FilenameOutput), false, headers);
+            }
+            catch (Exception ex)
+            {
+                // A signed file that did not reach its destination counts as an error.
+                log.Error(ex);
+                this.Response.NumError++;
+                this.PerformStep();
+                return;
+            }
             log.DebugFormat("Uploaded signed file: {0}, Signed: {1}, UploadUri: {2}, DestinationFileName: {3}",
                 e.SignObject.FilenameInput, e.SignObject.FilenameOutput, destinationFile, Path.GetFileName(e.SignObject.FilenameOutput));
 

@@ -8,17 +8,19 @@ namespace LocalServiceManager
 {
     public static class ToolsSerialize
     {
-        private static Dictionary<Type, XmlSerializer> serializerCache = new Dictionary<Type, XmlSerializer>();
+        // Keyed by the type and its extra types: a serializer made without them cannot write derived objects.
+        private static Dictionary<string, XmlSerializer> serializerCache = new Dictionary<string, XmlSerializer>();
         private static readonly object serializerCacheLock = new object();
 
         private static XmlSerializer GetSerializer(Type type, Type[] extraTypes = null)
         {
             XmlSerializer serializer;
+            string key = extraTypes == null ? type.AssemblyQualifiedName : type.AssemblyQualifiedName + "|" + string.Join<Type>("|", extraTypes);
             lock (serializerCacheLock)
             {
-                if (serializerCache.ContainsKey(type))
+                if (serializerCache.ContainsKey(key))
                 {
-                    serializer = serializerCache[type];
+                    serializer = serializerCache[key];
                 }
                 else
                 {
@@ -30,7 +32,7 @@ namespace LocalServiceManager
                     {
                         serializer = new XmlSerializer(type, extraTypes);
                     }
-                    serializerCache.Add(type, serializer);
+                    serializerCache.Add(key, serializer);
                 }
             }
             return serializer;
@@ -50,6 +52,7 @@ namespace LocalServiceManager
             MemoryStream strmRecBuf = null;
             XmlSerializerNamespaces myNamespaces = new XmlSerializerNamespaces();
             if (Name_Space == null) { myNamespaces.Add("", ""); }
+            else { foreach (XmlSerializerNamespaces ns in Name_Space) foreach (XmlQualifiedName q in ns.ToArray()) myNamespaces.Add(q.Name, q.Namespace); }
             // Se l'oggetto non è null
             if (obj != null)
             {
@@ -69,6 +72,7 @@ namespace LocalServiceManager
             MemoryStream strmRecBuf = null;
             XmlSerializerNamespaces myNamespaces = new XmlSerializerNamespaces();
             if (Name_Space == null) { myNamespaces.Add("", ""); }
+            else { foreach (XmlSerializerNamespaces ns in Name_Space) foreach (XmlQualifiedName q in ns.ToArray()) myNamespaces.Add(q.Name, q.Namespace); }
             string retValue = null;
             // Se l'oggetto non è null
             if (obj != null)
@@ -79,7 +83,8 @@ namespace LocalServiceManager
                 strmRecBuf = new MemoryStream();
                 // Eseguo la serializzazione
                 mySerializer.Serialize(strmRecBuf, obj, myNamespaces);
-                retValue = System.Text.Encoding.Default.GetString(strmRecBuf.ToArray());
+                // The serializer writes UTF-8 after a byte order mark, which is not part of the text.
+                retValue = System.Text.Encoding.UTF8.GetString(strmRecBuf.ToArray()).TrimStart('\uFEFF');
 
                 // Chiudo il buffer
                 strmRecBuf?.Close();
@@ -107,7 +112,7 @@ namespace LocalServiceManager
 
         public static T DeserializeFile<T>(string FulPathFileName)
         {
-            FileStream fs = new FileStream(FulPathFileName, FileMode.Open);
+            FileStream fs = new FileStream(FulPathFileName, FileMode.Open, FileAccess.Read);
             T record = default(T);
             XmlSerializer mySerializer = GetSerializer(typeof(T));
             try

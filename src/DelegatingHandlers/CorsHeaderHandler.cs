@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -12,6 +13,15 @@ namespace LocalServiceManager.DelegatingHandlers
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request,
             CancellationToken cancellationToken)
         {
+            // A browser names the calling page's origin: only those listed in appSettings "AllowedOrigins"
+            // (comma separated) may call the API; requests without an origin are not from a web page.
+            string origin = request.Headers.Contains("Origin") ? request.Headers.GetValues("Origin").First() : null;
+            if (origin != null && !(ConfigurationManager.AppSettings["AllowedOrigins"] ?? "").Split(',')
+                    .Any(o => string.Equals(o.Trim(), origin, StringComparison.OrdinalIgnoreCase)))
+            {
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.Forbidden));
+            }
+
             return base.SendAsync(request, cancellationToken).ContinueWith(task =>
             {
                 var response = task.Result;
@@ -25,8 +35,12 @@ namespace LocalServiceManager.DelegatingHandlers
                     response.Headers.Add("Access-Control-Allow-Headers", headers);
                 }
 
-                response.Headers.Add("Access-Control-Allow-Origin", "*");
-                response.Headers.Add("Access-Control-Request-Method", "POST,GET,PUT,DELETE,OPTIONS");
+                if (origin != null)
+                {
+                    response.Headers.Add("Access-Control-Allow-Origin", origin);
+                    response.Headers.Add("Vary", "Origin");
+                }
+                response.Headers.Add("Access-Control-Allow-Methods", "POST,GET,PUT,DELETE,OPTIONS");
                 response.Headers.Add("Access-Control-Allow-Credentials", "true");
 
                 if (request.Method == HttpMethod.Options)

@@ -124,6 +124,19 @@ namespace LocalServiceManager.Tests
         });
 
         [Fact]
+        public void SaveWithATextInANumberFieldWritesNothingAndSaysWhy() => KeepingSettings(() =>
+        {
+            string common = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalServiceCommonSettings.xml");
+            DateTime written = File.GetLastWriteTimeUtc(common);
+            SettingsForm form = OpenFromTray();
+            ShowTab(form, "Print");
+            Ui.On(form, () => Get<RadTextBox>(form, "winrgTextbox").Text = "ten");
+            Assert.Equal("Input string was not in a correct format.", ClickAndAnswer(form, "btnSave"));
+            Close(form);
+            Assert.Equal(written, File.GetLastWriteTimeUtc(common));
+        });
+
+        [Fact]
         public void TestScanShowsThePageOfTheChosenScanner() => KeepingSettings(() =>
         {
             string page = Path.Combine(Path.GetTempPath(), "settings-scan.png");

@@ -172,6 +172,18 @@ namespace LocalServiceManager.Tests
         }
 
         [Fact]
+        public void SignCountsAFileThatCannotBeUploadedAsAnError()
+        {
+            string source = Path.Combine(folder, "unsent.pdf");
+            File.WriteAllBytes(source, TestFiles.Pdf("Unsent"));
+            string refused = "http://localhost:" + TestWebServer.FreePort() + "/upload";
+            JObject info = Result(PostAsync("Sign", new { Request = new { Pin, UploadUri = refused, FilesToSign = new[] { new { ID = "1", FileName = source } } } }));
+            Assert.False((bool)info["Result"]);
+            Assert.Equal(0, (int)info["NumSuccess"]);
+            Assert.Equal(1, (int)info["NumError"]);
+        }
+
+        [Fact]
         public void CardInfoGivesTheHolderAndTheCertificateAndAGenericErrorWithoutACard()
         {
             JObject card = Post("GetSmartCardInfo", "");
