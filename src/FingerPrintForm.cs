@@ -78,11 +78,12 @@ namespace LocalServiceManager
         void FingerPrintForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // CancelByUser stays true unless the check button was used, so any other way of
-            // closing asks for confirmation; answering Cancel does not stop the close, it only
-            // leaves exiting false.
+            // closing asks for confirmation; answering Cancel keeps the window open.
             if (this.registerResponse.CancelByUser || this.matchResponse.CancelByUser)
                 if (MessageBox.Show(LocalResourceManager.GetString("ExitNoResults"), LocalResourceManager.GetString("Warning"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                     exiting = true;
+                else
+                    e.Cancel = true;
         }
 
         /// <summary>
@@ -102,7 +103,8 @@ namespace LocalServiceManager
             
             try
             {
-                fingerprint = FingerprintHelper.AcquireFingerprint();
+                // No scan (the reader failed) is a failed acquisition.
+                fingerprint = FingerprintHelper.AcquireFingerprint() ?? throw new Exception(LocalResourceManager.GetString("PleaseScan"));
             }
             catch (Exception ex)
             {
@@ -117,6 +119,8 @@ namespace LocalServiceManager
             // Repaints the image and status before the blocking service call.
             Application.DoEvents();
             matchResponse = FingerprintHelper.Identify(fingerprint.Template, localSettings.fingerprintSettings.serviceUrl);
+            // The reply replaces the response: closing counts as a cancel until the check button.
+            matchResponse.CancelByUser = true;
 
             if (matchResponse.OwnerId != null)
             {
@@ -169,14 +173,18 @@ namespace LocalServiceManager
 
                 CapturedSubject fingerprint = FingerprintHelper.AcquireFingerprint();
                 // exiting may have been set while the acquisition call was running, for example by
-                // closing the form; then the scan is ignored.
-                if (!exiting)
+                // closing the form; then the scan is ignored. No scan (the reader failed) is told.
+                if (!exiting && fingerprint == null)
+                    MessageBox.Show(LocalResourceManager.GetString("PleaseScan"), LocalResourceManager.GetString("Warning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                else if (!exiting)
                 {
                     pcbImpronta.BackgroundImage = Image.FromStream(new MemoryStream(fingerprint.Image));
                     statusLabel.Text = LocalResourceManager.GetString("LookingForAMatch");
                     Application.DoEvents();
 
                     matchResponse = FingerprintHelper.Verify(fingerprint.Template, ownerId, localSettings.fingerprintSettings.serviceUrl);
+                    // The reply replaces the response: closing counts as a cancel until the check button.
+                    matchResponse.CancelByUser = true;
 
                     // A null OwnerId means the scan did not match the given owner.
                     if (matchResponse.OwnerId != null)
@@ -235,8 +243,10 @@ namespace LocalServiceManager
                     {
                         acquiredFingerprint = null;
                         acquiredFingerprint = FingerprintHelper.AcquireFingerprint();
-                        // Exits immediately unless the acquisition returned null; with null it
-                        // spins until exiting or finished is set elsewhere.
+                        // No scan while the flow goes on (the reader failed) stops it with a
+                        // message; so the loop below exits at once.
+                        if (acquiredFingerprint == null && !exiting && !finished)
+                            throw new Exception(LocalResourceManager.GetString("PleaseScan"));
                         do
                         {
                         }
@@ -292,6 +302,8 @@ namespace LocalServiceManager
                 statusLabel.Text = string.Format("Identifying {0} of {1} fingers", (mergedFingerprints.IndexOf(mergedFing) + 1), mergedFingerprints.Count);
                 Application.DoEvents();
                 registerResponse = FingerprintHelper.IdentifyMergedFingerprints(mergedFing,localSettings.fingerprintSettings.serviceUrl);
+                // The reply replaces the response: closing counts as a cancel until the check button.
+                registerResponse.CancelByUser = true;
                 // registerResponse is overwritten per finger, so after the loop it holds the last
                 // reply, which the check below relies on.
                 if (registerResponse.OwnerId != null)

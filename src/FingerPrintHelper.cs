@@ -56,8 +56,9 @@ namespace LocalServiceManager
             if (!client.HasError)
             {
                 capturedSubject = client.CapturedSubject;
-                acquired = true;
             }
+            // The capture is over even on an error, when no subject was captured.
+            acquired = true;
             
         }
         public static byte[] MergeFingerPrints(byte[] cs1, byte[] cs2, byte[] cs3)

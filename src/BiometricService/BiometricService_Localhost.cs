@@ -32,7 +32,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string record
         {
             get {
@@ -43,7 +43,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string recordCard {
             get {
                 return this.recordCardField;
@@ -53,7 +53,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string impostoreRecord {
             get {
                 return this.impostoreRecordField;
@@ -148,7 +148,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string record {
             get {
                 return this.recordField;
@@ -158,7 +158,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string recordCard {
             get {
                 return this.recordCardField;
@@ -168,7 +168,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string candidateRecords {
             get {
                 return this.candidateRecordsField;
@@ -269,7 +269,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string record {
             get {
                 return this.recordField;
@@ -279,7 +279,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string impostoreRecord {
             get {
                 return this.impostoreRecordField;
@@ -319,7 +319,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string keySAM {
             get {
                 return this.keySAMField;
@@ -412,7 +412,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string record {
             get {
                 return this.recordField;
@@ -422,7 +422,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string impostoreRecord {
             get {
                 return this.impostoreRecordField;
@@ -515,7 +515,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string record {
             get {
                 return this.recordField;
@@ -525,7 +525,7 @@ namespace LocalServiceManager.BiometricService {
             }
         }
         
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "base64Binary", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public string candidateRecords {
             get {
                 return this.candidateRecordsField;

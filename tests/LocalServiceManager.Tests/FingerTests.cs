@@ -9,6 +9,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using ArkoBiometric;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -92,6 +93,54 @@ namespace LocalServiceManager.Tests
                 Thread.Sleep(100);
             Ui.Click(form, "checkPictBox");
             return JObject.Parse(post.Result.Content.ReadAsStringAsync().Result);
+        }
+
+        /// <summary>Closes the window (not the check button), answers the prompt and reads the answer.</summary>
+        private static string Close(Task<HttpResponseMessage> post, DialogResult answer = DialogResult.OK)
+        {
+            var form = Ui.WaitForForm<FingerPrintForm>();
+            form.BeginInvoke(new Action(form.Close));
+            Assert.Equal("Close without a result?", Ui.AnswerMessageBox(answer));
+            return answer == DialogResult.OK ? post.Result.Content.ReadAsStringAsync().Result : null;
+        }
+
+        [Fact]
+        public void ClosingWithoutTheCheckButtonAsksAndAnswersCancelByUser()
+        {
+            Enrol("42", "Mario Rossi", 0);
+            Reader(0);
+            Task<HttpResponseMessage> post = PostAsync("VerifyFinger", "{\"OwnerId\":\"42\"}");
+            var form = Ui.WaitForForm<FingerPrintForm>();
+            while (!Ui.On(form, () => Ui.Find(form, "checkPictBox").Enabled))
+                Thread.Sleep(100);
+            Close(post, DialogResult.Cancel);
+            Thread.Sleep(500);
+            Assert.True(Ui.On(form, () => form.Visible));
+            Assert.True((bool)JObject.Parse(Close(post))["CancelByUser"]);
+
+            File.Delete(Path.Combine(owners, "42"));
+            Reader(0, 0, 0, 90, 90, 90);
+            post = PostAsync("RegisterFinger");
+            Assert.Equal("No match found", Ui.AnswerMessageBox());
+            Assert.True((bool)JObject.Parse(Close(post))["CancelByUser"]);
+        }
+
+        [Fact]
+        public void AReaderGivingNoScanIsToldAndEachFlowStops()
+        {
+            Enrol("42", "Mario Rossi", 0);
+            Reader();
+            Task<HttpResponseMessage> post = PostAsync("RegisterFinger");
+            Assert.Equal("Please place the finger on the reader", Ui.AnswerMessageBox());
+            Assert.True((bool)JObject.Parse(Close(post))["CancelByUser"]);
+
+            post = PostAsync("VerifyFinger", "{\"OwnerId\":\"42\"}");
+            Assert.Equal("Please place the finger on the reader", Ui.AnswerMessageBox());
+            Assert.True((bool)JObject.Parse(Close(post))["CancelByUser"]);
+
+            post = PostAsync("IdentifyFinger");
+            Assert.Equal("Verify", Ui.AnswerMessageBox());
+            Assert.Equal("null", Close(post));
         }
 
         [Fact]
