@@ -134,9 +134,10 @@ namespace LocalServiceManager
             }
             else if (completionSource != null && !completionSource.Task.IsCompleted)
             {
-                if (MessageBox.Show(LocalResourceManager.GetString("Operationinprogressexit"), LocalResourceManager.GetString("Exit"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                // Signing may complete while the question is open: then its result stands.
+                if (MessageBox.Show(LocalResourceManager.GetString("Operationinprogressexit"), LocalResourceManager.GetString("Exit"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes
+                    && completionSource.TrySetResult(false))
                 {
-                    completionSource.SetResult(false);
                     this.response.Result = false;
                     this.response.ErrorCode = SignResponse.ErrorsCode.GENERIC_ERROR;
                     this.UpdateProgressAction("Operationcancelledbyuser");
@@ -201,7 +202,8 @@ namespace LocalServiceManager
             }
             finally
             {
-
+                Helpers.ReleseCOMObject(signCompEd);
+                signCompEd = null;
             }
 
             log.Debug("CheckPin.END");
@@ -268,9 +270,10 @@ namespace LocalServiceManager
             CertificateInfo response = new CertificateInfo();
             if (!string.IsNullOrWhiteSpace(pin))
             {
+                SignCompEd signCompEd = null;
                 try
                 {
-                    SignCompEd signCompEd = new SignCompEd();
+                    signCompEd = new SignCompEd();
 
                     SignCertificate clientCert = signCompEd.ReadCertificate(pin);
                     if (clientCert != null)
@@ -306,6 +309,7 @@ namespace LocalServiceManager
                 }
                 finally
                 {
+                    Helpers.ReleseCOMObject(signCompEd);
                 }
             }
             else
@@ -501,7 +505,11 @@ namespace LocalServiceManager
                 {
                     log.Error(Exc);
                     log.Debug("Error in signing", Exc);
+                    response.Result = false;
+                    response.ErrorCode = SignResponse.ErrorsCode.GENERIC_ERROR;
+                    response.ErrorMessage = Exc.Message;
                     this.UpdateProgressAction("Completedwitherror");
+                    completionSource.TrySetResult(false);
                 }
             }
 

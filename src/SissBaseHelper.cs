@@ -180,7 +180,7 @@ namespace LocalServiceManager
             string filename = System.IO.Path.GetFileName(originalFileName);
             string ext = System.IO.Path.GetExtension(filename);
 
-            if(!TXT_EXT.Equals(ext))
+            if(!TXT_EXT.Equals(ext, StringComparison.OrdinalIgnoreCase))
             {
                 return $"{filename}{P7M_EXT}";
             }
@@ -454,6 +454,8 @@ namespace LocalServiceManager
             EventHandler onProcessCompleted = (object sender, EventArgs signedFile) =>
             {
                 log.DebugFormat($"SissBaseHelper.SissDigitalSignatureViaSignHelper.ProcessCompleted");
+                // Signed files whose group was not all signed were never uploaded: they are errors too.
+                signInfo.NumError += signedFiles.Count(f => !AllFilesSigned(signRequest, signedFiles, f.OriginalFile));
                 if (signInfo.NumError < signRequest.FilesToSign.Length)
                 {
                     signInfo.Result = true;

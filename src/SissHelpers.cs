@@ -455,6 +455,8 @@ namespace LocalServiceManager
                 }
             }
 
+            // Signed files whose group was not all signed were never uploaded: they are errors too.
+            returnedValue.NumError += listSignedFile.Count(f => !AllFilesSigned(signRequest, listSignedFile, f.OriginalFile));
             if (returnedValue.NumError < signRequest.FilesToSign.Length)
             {
                 returnedValue.Result = true;
@@ -550,7 +552,24 @@ namespace LocalServiceManager
         {
             foreach (var fileToValidate in request.FilesToValidate)
             {
-                DoValidateFile(fileToValidate);
+                // A file that cannot be validated does not stop the others: its failure is its result.
+                try
+                {
+                    DoValidateFile(fileToValidate);
+                }
+                catch (Exception ex)
+                {
+                    log.Error(ex);
+                    try
+                    {
+                        if (!string.IsNullOrEmpty(fileToValidate.UploadResultUri))
+                            Helpers.UploadString(fileToValidate.UploadResultUri, JsonSerialize(new ValidateResponse() { Result = false, ErrorMessage = ex.Message }));
+                    }
+                    catch (Exception uploadException)
+                    {
+                        log.Error(uploadException);
+                    }
+                }
             }
         }
 

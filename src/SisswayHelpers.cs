@@ -206,6 +206,13 @@ namespace LocalServiceManager
                     log.ErrorFormat("Fault ricevuto {0} - {1}", sissWayResponse.Body.Fault.FaultCode, sissWayResponse.Body.Fault.FaultString);
                     tmpInfo.NumError = signRequest.FilesToSign.Length;
                 }
+                else if (sissWayResponse.Body?.FirmaMarcaDocumentiResponse?.CodiceErrore != null)
+                {
+                    // A business error comes beside esito, with no documents.
+                    log.ErrorFormat("Errore ricevuto {0} - {1}", sissWayResponse.Body.FirmaMarcaDocumentiResponse.CodiceErrore, sissWayResponse.Body.FirmaMarcaDocumentiResponse.DescErrore);
+                    tmpInfo.ErrorMessage = sissWayResponse.Body.FirmaMarcaDocumentiResponse.DescErrore;
+                    tmpInfo.NumError = signRequest.FilesToSign.Length;
+                }
                 else if (sissWayResponse.Body?.FirmaMarcaDocumentiResponse != null)
                 {
                     FirmaMarcaDocumentiResponse fmdResponse = sissWayResponse.Body.FirmaMarcaDocumentiResponse;
@@ -221,6 +228,8 @@ namespace LocalServiceManager
                                 var filesNeedToBeUploaded = GetFilesByGroup(originalFile, signedFilesList);
                                 foreach (var file in filesNeedToBeUploaded)
                                 {
+                                    // The files signed before the last of their group were counted as errors while they waited.
+                                    if (file.OriginalFile != originalFile) tmpInfo.NumError--;
                                     var b64ContenuFirmato = file.SisswayResponse.ContenutoFirmato;
 
                                     var bytesContenutoFirmato = Convert.FromBase64String(b64ContenuFirmato);

@@ -3,6 +3,7 @@ using LocalServiceManager.Models;
 using log4net;
 using System;
 using System.IO;
+using System.Linq;
 using System.Web.Http;
 using System.Windows.Forms;
 
@@ -18,7 +19,7 @@ namespace LocalServiceManager.Controllers
             SignRequest request = requestContainer.Request;
             if (MainForm.SettingsManager.appSettings.IsDigitalSignEnabled)
             {
-                if (!Path.GetExtension(request.FilesToSign[0].FileName).Equals(".pdf", StringComparison.InvariantCultureIgnoreCase))
+                if (request.FilesToSign.Length == 0 || request.FilesToSign.Any(f => !Path.GetExtension(f.FileName).Equals(".pdf", StringComparison.InvariantCultureIgnoreCase)))
                     return new SignInfo() { NumError = request.FilesToSign.Length, NumSuccess = 0, ErrorCode = SignResponse.ErrorsCode.GENERIC_ERROR, Result = false };
                 if (request.ShowPreview && request.FilesToSign.Length == 1)
                 {

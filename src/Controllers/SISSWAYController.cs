@@ -115,9 +115,9 @@ namespace LocalServiceManager.Controllers
                     }
                 }
 
-                response = new PrescriptionHelperSissWay().NotifyPrescription(requestContainer.Request);
+                response = new PrescriptionHelperSissWay().NotifyPrescription(requestContainer?.Request);
 
-                if (response != null && !string.IsNullOrWhiteSpace(requestContainer.ReturnEndpoint))
+                if (response != null && !string.IsNullOrWhiteSpace(requestContainer?.ReturnEndpoint))
                 {
                     try
                     {

@@ -2,7 +2,8 @@
 // CON.consultaStorico, and the prescription notifications the PrescriptionHelper stand-in posts as
 // XML. The operator's card is the one of the smart-card stand-in (LSM_SMARTCARD); its PIN is
 // LSM_SMARTCARD_PIN, standing for the gateway's own PIN prompt: without it (or with a wrong one)
-// every signature is refused (FIRMA_LEGALE_RIFIUTATA).
+// every signature is refused (FIRMA_LEGALE_RIFIUTATA); without a card the signing request answers
+// a business error (esito KO, codiceErrore, descErrore).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -70,7 +71,7 @@ namespace StandInServer
         private static object Sign(XElement request)
         {
             if (!SmartCardFile.Present)
-                throw new IOException("No smart card in the reader.");
+                return new[] { new XElement("esito", "KO"), new XElement("codiceErrore", "SMARTCARD"), new XElement("descErrore", "No smart card in the reader.") };
             string pin = Environment.GetEnvironmentVariable("LSM_SMARTCARD_PIN");
             X509Certificate2 key = !string.IsNullOrEmpty(pin) && SmartCardFile.CheckPin(pin) ? SmartCardFile.Open(pin) : null;
             return new[]

@@ -127,6 +127,28 @@ namespace LocalServiceManager.Tests
         }
 
         [Fact]
+        public void SignOfAGroupWithAChildNotDownloadedUploadsNothingAndFails()
+        {
+            web.Put("referto.pdf", Pdf, "application/pdf");
+            SignInfo info = Post<SignInfo>("SISS/Sign", new
+            {
+                Request = new
+                {
+                    FilesToSign = new[]
+                    {
+                        new { ID = "P1", FileName = web.Url("referto.pdf"), ParentID = (string)null },
+                        new { ID = "C1", FileName = web.Url("missing.xml"), ParentID = "P1" },
+                    },
+                    UploadUri = web.Url("upload"),
+                },
+            });
+
+            Assert.False(info.Result);
+            Assert.Equal(2, info.NumError);
+            Assert.Empty(web.Posts);
+        }
+
+        [Fact]
         public void ValidateOfAWellFormedCdaIsTrue()
         {
             ValidateResponse response = Validate(GoodCda, false);
@@ -155,6 +177,26 @@ namespace LocalServiceManager.Tests
             TestWebServer.Received result = web.NextPost();
             Assert.Equal("/result", result.Path);
             Assert.True(JsonConvert.DeserializeObject<ValidateResponse>(result.Text).Result, result.Text);
+        }
+
+        [Fact]
+        public void ValidateAsyncReportsAFileThatCannotBeReadAndGoesOnWithTheNext()
+        {
+            web.Put("cda.xml", GoodCda, "text/xml");
+            Post<ValidateResponse>("SISS/Validate", new
+            {
+                request = new
+                {
+                    FilesToValidate = new[] { "missing.xml", "cda.xml" }.Select(f => new { Type = "CDA2", Version = "1.0", File = web.Url(f), UploadResultUri = web.Url("result/" + f) }).ToArray(),
+                    Async = true,
+                },
+            });
+
+            TestWebServer.Received missing = web.NextPost(), good = web.NextPost();
+            Assert.Equal("/result/missing.xml", missing.Path);
+            Assert.False(JsonConvert.DeserializeObject<ValidateResponse>(missing.Text).Result);
+            Assert.Equal("/result/cda.xml", good.Path);
+            Assert.True(JsonConvert.DeserializeObject<ValidateResponse>(good.Text).Result, good.Text);
         }
     }
 }

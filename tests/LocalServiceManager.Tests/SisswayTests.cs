@@ -116,7 +116,7 @@ namespace LocalServiceManager.Tests
             Assert.Equal("GESTAOWEB", (string)Received("REF.operatore").Element("appl"));
         }
 
-        private JObject Sign(string route, string secondParent = null)
+        private JObject Sign(string route, string secondParent = null, string secondFile = "docs/cda.xml")
         {
             web.Put("docs/report.pdf", Encoding.ASCII.GetBytes("%PDF-1.4 report\n%%EOF\n"), "application/pdf");
             web.Put("docs/cda.xml", "<ClinicalDocument/>", "text/xml");
@@ -124,7 +124,7 @@ namespace LocalServiceManager.Tests
             {
                 ["FilesToSign"] = new JArray(
                     new JObject { ["ID"] = "1", ["FileName"] = web.Url("docs/report.pdf") },
-                    new JObject { ["ID"] = "2", ["FileName"] = web.Url("docs/cda.xml"), ["ParentID"] = secondParent }),
+                    new JObject { ["ID"] = "2", ["FileName"] = web.Url(secondFile), ["ParentID"] = secondParent }),
                 ["UploadUri"] = web.Url("upload"),
             };
             return Post(route, new JObject { ["Request"] = request }.ToString(), "HEADERAPP");
@@ -173,6 +173,28 @@ namespace LocalServiceManager.Tests
             Assert.Equal(2, (int)info["NumError"]);
             Assert.Equal("Non è possibile firmare separatamente documenti afferenti allo stesso prelievo", (string)info["ErrorMessage"]);
             Assert.Empty(web.Posts);
+        }
+
+        [Fact]
+        public void SignGenOfAGroupWithAChildNotDownloadedUploadsNothingAndFails()
+        {
+            JObject info = Sign("SISSWAY/SignGen", secondParent: "1", secondFile: "docs/missing.xml");
+
+            Assert.False((bool)info["Result"]);
+            Assert.Equal(2, (int)info["NumError"]);
+            Assert.Empty(web.Posts);
+        }
+
+        [Fact]
+        public void SignAnsweredWithABusinessErrorFailsWithItsDescription()
+        {
+            Environment.SetEnvironmentVariable("LSM_SMARTCARD", null);
+
+            JObject info = Sign("SISSWAY/Sign");
+
+            Assert.False((bool)info["Result"]);
+            Assert.Equal(2, (int)info["NumError"]);
+            Assert.Equal("No smart card in the reader.", (string)info["ErrorMessage"]);
         }
 
         [Fact]

@@ -31,16 +31,16 @@ namespace LocalServiceManager.Models.SISSWAY.Response
         [XmlElement(ElementName = "documenti", Namespace = "")]
         public ListaDocumenti Documenti { get; set; }
 
-        // Errori di business
-        [XmlElement("codiceErrore")]
+        // Errori di business, unqualified like esito
+        [XmlElement("codiceErrore", Namespace = "")]
         public string CodiceErrore { get; set; }
-        [XmlElement("descErrore")]
+        [XmlElement("descErrore", Namespace = "")]
         public string DescErrore { get; set; }
         /// <summary>
         /// Every listaEccezioni element maps directly to one Eccezione. Unlike ListaEccezioni,
         /// there is no inner eccezione wrapper.
         /// </summary>
-        [XmlElement("listaEccezioni")]
+        [XmlElement("listaEccezioni", Namespace = "")]
         public LocalServiceManager.Models.SISS.Response.Eccezione[] Eccezioni { get; set; }
     }
 
