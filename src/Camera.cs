@@ -255,6 +255,7 @@ namespace LocalServiceManager
 
       // Discards the snapshot and returns to the live preview. The dialog stays open.
       this.CurrentPicture = null;
+      this.pictureBoxScreenshot.Image?.Dispose();
       this.pictureBoxScreenshot.Image = null;
       this.pictureBoxScreenshot.Visible = false;
       this.cameraControl.Visible = true;
@@ -328,6 +329,11 @@ namespace LocalServiceManager
 
         _fZoomValue = iWidth / fWidth;
       }
+
+      // A widened selection near an edge is shifted back inside the frame.
+      float dx = Math.Max(0f, -_MouseSelectionRect.left) - Math.Max(0f, _MouseSelectionRect.right - 1f);
+      float dy = Math.Max(0f, -_MouseSelectionRect.top) - Math.Max(0f, _MouseSelectionRect.bottom - 1f);
+      _MouseSelectionRect.left += dx; _MouseSelectionRect.right += dx; _MouseSelectionRect.top += dy; _MouseSelectionRect.bottom += dy;
 
       // Display zoomed.
       Rectangle rectZoomed = new Rectangle();
@@ -563,7 +569,7 @@ namespace LocalServiceManager
       // closed box is not blank.
       int index = e.Index >= 0 ? e.Index : 0;
             
-            System.Drawing.SolidBrush myBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
+            System.Drawing.Brush myBrush = System.Drawing.Brushes.Black;
       e.DrawBackground();
       e.Graphics.DrawString(comboBoxCameraList.Items[index].ToString(), e.Font, myBrush, e.Bounds, System.Drawing.StringFormat.GenericDefault);
       e.DrawFocusRectangle();
@@ -580,7 +586,7 @@ namespace LocalServiceManager
 
       int index = e.Index >= 0 ? e.Index : 0;
 
-            System.Drawing.SolidBrush myBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
+            System.Drawing.Brush myBrush = System.Drawing.Brushes.Black;
       e.DrawBackground();
       e.Graphics.DrawString(comboBoxResolutionList.Items[index].ToString(), e.Font, myBrush, e.Bounds, System.Drawing.StringFormat.GenericDefault);
       e.DrawFocusRectangle();

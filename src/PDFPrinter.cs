@@ -97,9 +97,8 @@ namespace LocalServiceManager
 
                     AppDomain appDomain = GetAppDomain();
 
-                    // Adds pageStop minus pageStart, one less than the pages in the batch, so a
-                    // full batch of ten adds nine.
-                    _PrintedPagesCounter += (pageStop - pageStart);
+                    // Adds the pages in the batch.
+                    _PrintedPagesCounter += (pageStop - pageStart + 1);
                     string errorMessage, errorStackTrace;
                     // The out parameters carry the error back as strings, so the failure is
                     // rethrown on this side of the domain boundary.

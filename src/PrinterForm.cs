@@ -458,6 +458,11 @@ namespace LocalServiceManager
                             this.AddReportToUI(item);
                         }
                     }
+                    else
+                    {
+                        // An empty answer holds no reports, like an empty list.
+                        this.RemoveReportFromUI(uielement);
+                    }
                 }
                 return;
             }
@@ -564,8 +569,7 @@ namespace LocalServiceManager
 
                         PrintReport(tempFile, item);
 
-                        // PrintReport returns without error for extensions other than .rgf and
-                        // .pdf, so such files are marked printed without being sent anywhere.
+                        // PrintReport throws for extensions other than .rgf and .pdf.
                         item.State = GeneratedReport.stateEnum.printed;
 
                         log.Debug("Stampa eseguita");
@@ -635,6 +639,9 @@ namespace LocalServiceManager
                                     PrintPdfReport(physicalFile, item, printerQueue);
                                 }
                                 break;
+
+                            default:
+                                throw new Exception("Not supported file");
                         }
                     }
                     else
@@ -689,9 +696,10 @@ namespace LocalServiceManager
             }
             catch (Exception ex)
             {
-                // Failures starting or waiting for WinRg are logged but not rethrown, so the
-                // caller still marks the report as printed.
+                // Failures starting or waiting for WinRg are logged and rethrown, so the caller
+                // marks the report in error.
                 log.Error(ex);
+                throw;
             }
             finally
             {

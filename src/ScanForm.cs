@@ -79,8 +79,11 @@ namespace LocalServiceManager
             // on this line having run before any failure.
             LocalResourceManager = new ResourceManager("LocalServiceManager.ScanForm", typeof(ScanForm).Assembly);
 
+            // A session left open by an earlier try (scanner not found, Acquire failed) is released.
+            _twain?.Dispose();
             _twain = new Twain32();
             LaunchedOneTime = false;
+            ScannerFound = false;
             _twain.TwainStateChanged += new EventHandler<Twain32.TwainStateEventArgs>(_twain_TwainStateChanged);
             _twain.AcquireCompleted += new EventHandler(_twain_AcquireCompleted);
             _twain.ShowUI = true;

@@ -106,6 +106,23 @@ namespace LocalServiceManager.Tests
 
             Assert.True(response.IsSuccessStatusCode, response.ToString());
             Assert.Equal(new[] { 1 }, PrintedPages(token, 1));
+
+            // Without WinRg nothing is printed: the report is left in error.
+            string winRg = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WinRg.exe");
+            var notifications = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            PrinterForm.NotificationHandler notified = (s, title, message, icon) => notifications.Enqueue(title + ": " + message);
+            MainForm.PrinterManager.Notification += notified;
+            File.Move(winRg, winRg + ".off");
+            try
+            {
+                PostPrint(new { Type = "PrintUrl", CommandUrl = web.Url("report.rgf"), PrinterName = Queue });
+                WaitFor(() => notifications.Contains("Printing: Some documents could not be printed: see the print queue."), "error notification");
+            }
+            finally
+            {
+                File.Move(winRg + ".off", winRg);
+                MainForm.PrinterManager.Notification -= notified;
+            }
         }
 
         [Fact]
