@@ -96,10 +96,12 @@ namespace LocalServiceManager.Tests
         [Fact]
         public void SignUploadsParentAndChildSignedWithTheCard()
         {
+            string[] temporary = Directory.GetFiles(Path.GetTempPath(), "*.tmp");
             SignInfo info = SignParentAndChild();
 
             Assert.True(info.Result, info.ErrorMessage);
             Assert.Equal(2, info.NumSuccess);
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath(), "*.tmp").Except(temporary));
             var card = new X509Certificate2(Path.Combine(folder, "card.cer"));
             var uploads = new[] { web.NextPost(), web.NextPost() }.ToDictionary(p => p.Headers["destinationFileName"], p => p.Body);
             foreach (var original in new[] { Tuple.Create("referto.pdf", Pdf), Tuple.Create("allegato.xml", Encoding.UTF8.GetBytes(GoodCda)) })
