@@ -85,13 +85,19 @@ namespace LocalServiceManager.Tests
         private Task<HttpResponseMessage> PostAsync(string route, string json = "") =>
             program.Client.PostAsync(route, new StringContent(json, Encoding.UTF8, "application/json"));
 
-        /// <summary>Clicks the check button once the flow has enabled it, and reads the answer.</summary>
-        private static JObject Confirm(Task<HttpResponseMessage> post)
+        /// <summary>The fingerprint screen once its flow has enabled the check button.</summary>
+        private static FingerPrintForm Finished()
         {
             var form = Ui.WaitForForm<FingerPrintForm>();
             while (!Ui.On(form, () => Ui.Find(form, "checkPictBox").Enabled))
                 Thread.Sleep(100);
-            Ui.Click(form, "checkPictBox");
+            return form;
+        }
+
+        /// <summary>Clicks the check button once the flow has enabled it, and reads the answer.</summary>
+        private static JObject Confirm(Task<HttpResponseMessage> post)
+        {
+            Ui.Click(Finished(), "checkPictBox");
             return JObject.Parse(post.Result.Content.ReadAsStringAsync().Result);
         }
 
@@ -110,9 +116,7 @@ namespace LocalServiceManager.Tests
             Enrol("42", "Mario Rossi", 0);
             Reader(0);
             Task<HttpResponseMessage> post = PostAsync("VerifyFinger", "{\"OwnerId\":\"42\"}");
-            var form = Ui.WaitForForm<FingerPrintForm>();
-            while (!Ui.On(form, () => Ui.Find(form, "checkPictBox").Enabled))
-                Thread.Sleep(100);
+            var form = Finished();
             Close(post, DialogResult.Cancel);
             Thread.Sleep(500);
             Assert.True(Ui.On(form, () => form.Visible));
