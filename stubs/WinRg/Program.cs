@@ -10,7 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-static class Program
+public static class Program
 {
     static int Main(string[] args)
     {
@@ -51,9 +51,12 @@ static class Program
     }
 
     /// <summary>A PDF with one A4 page per report, showing the report's text lines.</summary>
-    static byte[] Pdf(IEnumerable<string> reports)
+    static byte[] Pdf(IEnumerable<string> reports) =>
+        PdfOfTexts(reports.Select(r => File.ReadAllText(r, Encoding.GetEncoding("ISO-8859-1"))));
+
+    /// <summary>A PDF with one A4 page per text, showing its lines.</summary>
+    public static byte[] PdfOfTexts(IEnumerable<string> pages)
     {
-        var pages = reports.Select(r => File.ReadAllText(r, Encoding.GetEncoding("ISO-8859-1"))).ToList();
         var objects = new List<string> { null, null, "<< /Type /Font /Subtype /Type1 /BaseFont /Courier >>" };
         var kids = new List<int>();
         foreach (string text in pages)

@@ -1,9 +1,6 @@
-using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Xunit;
 
 namespace LocalServiceManager.Tests
@@ -35,31 +32,8 @@ namespace LocalServiceManager.Tests
             }
         }
 
-        /// <summary>A PDF whose every page shows the text and the page number.</summary>
-        public static byte[] Pdf(string text, int pageCount = 1)
-        {
-            var objects = new List<string> { "<< /Type /Catalog /Pages 2 0 R >>", null, "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>" };
-            var kids = new List<string>();
-            for (int i = 1; i <= pageCount; i++)
-            {
-                string content = $"BT /F1 24 Tf 72 720 Td ({text} page {i}) Tj ET";
-                objects.Add($"<< /Length {content.Length} >>\nstream\n{content}\nendstream");
-                objects.Add($"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 3 0 R >> >> /Contents {objects.Count} 0 R >>");
-                kids.Add(objects.Count + " 0 R");
-            }
-            objects[1] = $"<< /Type /Pages /Kids [{string.Join(" ", kids)}] /Count {pageCount} >>";
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var offsets = new List<int>();
-            for (int i = 0; i < objects.Count; i++)
-            {
-                offsets.Add(pdf.Length);
-                pdf.Append($"{i + 1} 0 obj\n{objects[i]}\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append($"xref\n0 {objects.Count + 1}\n0000000000 65535 f \n");
-            offsets.ForEach(o => pdf.Append(o.ToString("D10", CultureInfo.InvariantCulture)).Append(" 00000 n \n"));
-            pdf.Append($"trailer\n<< /Size {objects.Count + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
-            return Encoding.ASCII.GetBytes(pdf.ToString());
-        }
+        /// <summary>A PDF whose every page shows the text and the page number (written as the WinRg stand-in writes its PDFs).</summary>
+        public static byte[] Pdf(string text, int pageCount = 1) =>
+            global::Program.PdfOfTexts(Enumerable.Range(1, pageCount).Select(i => $"{text} page {i}"));
     }
 }
