@@ -86,7 +86,7 @@ namespace LocalServiceManager
                 {
                     // A missing, zero or negative count still asks for one signature.
                     int signToAcquireCount = request.SignToAcquireCount > 0 ? request.SignToAcquireCount : 1;
-                    tmpFile = Helpers.DownloadlFile(request.FileName, null, null);
+                    tmpFile = Helpers.DownloadFile(request.FileName, null, null);
                     string ext = Path.GetExtension(tmpFile);
 
                     if (string.Equals(ext, ".pdf", StringComparison.CurrentCultureIgnoreCase))

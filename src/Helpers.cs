@@ -185,9 +185,9 @@ namespace LocalServiceManager
         /// The extension comes from defaultExt when given, otherwise from the source path. The
         /// download goes to a new temp file, which is deleted again if anything fails.
         /// </summary>
-        public static string DownloadlFile(string fileToDownload, string defaultExt = null, Dictionary<string, string> headers = null)
+        public static string DownloadFile(string fileToDownload, string defaultExt = null, Dictionary<string, string> headers = null)
         {
-            log.Debug("DownloadlFile.START");
+            log.Debug("DownloadFile.START");
             Uri uri = null;
             string fileName = null;
             string downloadedFileName;
@@ -213,13 +213,13 @@ namespace LocalServiceManager
                         foreach (var header in headers)
                         {
                             client.Headers.Add(header.Key, header.Value);
-                            log.DebugFormat("DownloadlFile. HEADER Key :{0}", header.Key);
+                            log.DebugFormat("DownloadFile. HEADER Key :{0}", header.Key);
                         }
                     }
                     client.DownloadFile(uri, fileName);
                     if (File.Exists(fileName))
                     {
-                        log.DebugFormat("DownloadlFile. File scaricato :{0}", fileName);
+                        log.DebugFormat("DownloadFile. File scaricato :{0}", fileName);
                         downloadedFileName = fileName;
                     }
                     else
@@ -234,7 +234,7 @@ namespace LocalServiceManager
                     throw ex;
                 }
             }
-            log.Debug("DownloadlFile.END");
+            log.Debug("DownloadFile.END");
             return downloadedFileName;
         }
         public static void UploadData(string destinationUri, byte[] bytes, string destinationFileName = null, Dictionary<string, string> headers = null)

@@ -561,7 +561,7 @@ namespace LocalServiceManager
                     {
                         Dictionary<string, string> HeadersDictionary = Helpers.ToDictionary(item.Headers);
 
-                        tempFile = Helpers.DownloadlFile(item.ReportUri, null, HeadersDictionary);
+                        tempFile = Helpers.DownloadFile(item.ReportUri, null, HeadersDictionary);
 
                         log.DebugFormat("File Scaricato Da Uri-> \"{0}\" IN-> TempFile: \"{1}\"", item.ReportUri, tempFile);
 

@@ -404,7 +404,7 @@ namespace LocalServiceManager
                                     string tmpFile = this.tmpFileName;
                                     if(!File.Exists(tmpFile))
                                     {
-                                        tmpFile = Helpers.DownloadlFile(file.FileName, null, headers);
+                                        tmpFile = Helpers.DownloadFile(file.FileName, null, headers);
                                      }
 
                                     log.DebugFormat("Downloaded file to sign: {0} tmpFile: {1}", file.FileName, tmpFile);

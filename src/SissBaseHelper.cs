@@ -262,7 +262,7 @@ namespace LocalServiceManager
                     log.DebugFormat("SissBaseHelper.DownloadFileToMemory.START: {0} ({1} di {2})", fileToSign.FileName, i + 1, signRequest.FilesToSign.Length);
                     Stopwatch stopWatch = new Stopwatch();
                     stopWatch.Start();
-                    string pathfile = Helpers.DownloadlFile(fileToSign.FileName, null, headers);
+                    string pathfile = Helpers.DownloadFile(fileToSign.FileName, null, headers);
                     stopWatch.Stop();
                     totalDonwloadTime += stopWatch.ElapsedMilliseconds;
                     log.DebugFormat("SissBaseHelper.DownloadFileToMemory.END: {0} in {1}ms", pathfile, stopWatch.ElapsedMilliseconds);

@@ -45,7 +45,7 @@ namespace LocalServiceManager.Forms
                 {
                     headers["FileID"] = file.ID;
                 }
-                pdfFile = Helpers.DownloadlFile(file.FileName, null, headers);
+                pdfFile = Helpers.DownloadFile(file.FileName, null, headers);
                 Directory.CreateDirectory(pagesFolder);
                 using (Process pdftoppm = Process.Start(new ProcessStartInfo("pdftoppm", string.Format("-png -r 80 \"{0}\" \"{1}\"", pdfFile, Path.Combine(pagesFolder, "page"))) { UseShellExecute = false }))
                 {
