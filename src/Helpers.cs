@@ -502,7 +502,7 @@ namespace LocalServiceManager
         /// <summary>
         /// Errors from releasing the COM object are logged and swallowed.
         /// </summary>
-        public static void ReleseCOMObject(object comObj)
+        public static void ReleaseCOMObject(object comObj)
         {
             if (comObj != null)
             {

@@ -202,7 +202,7 @@ namespace LocalServiceManager
             }
             finally
             {
-                Helpers.ReleseCOMObject(signCompEd);
+                Helpers.ReleaseCOMObject(signCompEd);
                 signCompEd = null;
             }
 
@@ -257,7 +257,7 @@ namespace LocalServiceManager
             }
             finally
             {
-                Helpers.ReleseCOMObject(signCompEd);
+                Helpers.ReleaseCOMObject(signCompEd);
                 signCompEd = null;
             }
 
@@ -309,7 +309,7 @@ namespace LocalServiceManager
                 }
                 finally
                 {
-                    Helpers.ReleseCOMObject(signCompEd);
+                    Helpers.ReleaseCOMObject(signCompEd);
                 }
             }
             else
