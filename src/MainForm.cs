@@ -42,7 +42,7 @@ namespace LocalServiceManager
             SettingsManager = new SettingsForm();
             LocalResourceManager = new System.Resources.ResourceManager(typeof(MainForm));
 
-            InizializeWebApiSelfHost();
+            InitializeWebApiSelfHost();
             m_menu = new ContextMenu();
 
             if (SettingsManager.localSettings.fingerprintSettings.enabledOnStation
@@ -101,10 +101,10 @@ namespace LocalServiceManager
             log.Debug("MainForm: End MainForm()");
         }
 
-              private void InizializeWebApiSelfHost()
+              private void InitializeWebApiSelfHost()
         {
             string localEndPoint = Helpers.GetLocalServiceManagerEndPoint();
-            log.Debug("InizializeWebApiSelfHost: Avvio inizializzazione Endpoint: " + localEndPoint);
+            log.Debug("InitializeWebApiSelfHost: Avvio inizializzazione Endpoint: " + localEndPoint);
             #region manager API
             //oggetto di configurazione serve per la configurazione e istanziazione il service
             var config = new System.Web.Http.SelfHost.HttpSelfHostConfiguration(localEndPoint);
@@ -138,7 +138,7 @@ namespace LocalServiceManager
 
             httpSelfHost = new HttpSelfHostServer(config);
 
-            log.Debug("InizializeWebApiSelfHost: Creato oggetto httpSelfHostServer per Endpoint: " + localEndPoint);
+            log.Debug("InitializeWebApiSelfHost: Creato oggetto httpSelfHostServer per Endpoint: " + localEndPoint);
 
             #endregion
         }
