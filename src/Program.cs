@@ -90,10 +90,10 @@ namespace LocalServiceManager
       Process[] processes = Process.GetProcessesByName(current.ProcessName);
       if (processes != null && processes.Length > 0)
       {
-        var runningProccess = processes.Where(p => p.Id != current.Id).ToArray();
-        if (runningProccess != null && runningProccess.Length > 0)
+        var runningProcesses = processes.Where(p => p.Id != current.Id).ToArray();
+        if (runningProcesses != null && runningProcesses.Length > 0)
         {
-          foreach (var process in runningProccess)
+          foreach (var process in runningProcesses)
           {
             result = result && KillProcess(process);
           }
