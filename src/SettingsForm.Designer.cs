@@ -885,7 +885,7 @@ namespace LocalServiceManager
             resources.ApplyResources(this.btnReadSISSCard, "btnReadSISSCard");
             this.btnReadSISSCard.Name = "btnReadSISSCard";
             this.btnReadSISSCard.UseVisualStyleBackColor = true;
-            this.btnReadSISSCard.Click += new System.EventHandler(this.button1_Click);
+            this.btnReadSISSCard.Click += new System.EventHandler(this.btnReadSISSCard_Click);
             // 
             // GraphometricSign
             // 

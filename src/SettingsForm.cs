@@ -1221,7 +1221,7 @@ namespace LocalServiceManager
         /// Reads the regional health card through SissHelpers and shows the owner. A failure reuses
         /// the signing error box.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnReadSISSCard_Click(object sender, EventArgs e)
         {
             SmartCardInfo response = new SissHelpers().GetSmartCardInfo();
             log.DebugFormat("ReadSISSSmartCard:{0}", response.Result);
