@@ -110,9 +110,9 @@ namespace LocalServiceManager
         }
 
 
-        public static T DeserializeFile<T>(string FulPathFileName)
+        public static T DeserializeFile<T>(string FullPathFileName)
         {
-            FileStream fs = new FileStream(FulPathFileName, FileMode.Open, FileAccess.Read);
+            FileStream fs = new FileStream(FullPathFileName, FileMode.Open, FileAccess.Read);
             T record = default(T);
             XmlSerializer mySerializer = GetSerializer(typeof(T));
             try
