@@ -84,8 +84,7 @@ namespace LocalServiceManager
             m_menu.MenuItems.Add(
                 new MenuItem(LocalResourceManager.GetString("Close"), new System.EventHandler(this.mnuClose_Click)));
 
-            var notifyIconData = LocalResourceManager.GetString("RightClick");
-            NotifyIconData(notifyIconData,ToolTipIcon.Info);
+            NotifyIconData(LocalResourceManager.GetString("RightClick"), ToolTipIcon.Info);
 
             MyNotifyIcon.ContextMenu = m_menu;
 
@@ -242,8 +241,7 @@ namespace LocalServiceManager
         {
                 using (var f = new CameraForm())
                 {
-                    var ris = f.ShowDialog();
-                    if (ris == DialogResult.OK)
+                    if (f.ShowDialog() == DialogResult.OK)
                     {
                         var r = Convert.ToBase64String(f.CurrentPicture);
 
