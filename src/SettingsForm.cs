@@ -1124,7 +1124,7 @@ namespace LocalServiceManager
         {
 
             bool pinfilled, filetosignfilled;
-            string pin, uploadPath;
+            string pin;
             string fileToSign;
 
             pin = this.txtPinSmartCard.Text;
@@ -1149,8 +1149,7 @@ namespace LocalServiceManager
                     request.Pin = pin;
                     // The signed output goes to the folder of the source file. The request always
                     // holds exactly one file, with ID "1".
-                    uploadPath = Path.GetDirectoryName(fileToSign);
-                    request.UploadUri = uploadPath;
+                    request.UploadUri = Path.GetDirectoryName(fileToSign);
                     request.FilesToSign = new FileToSign[1] {new FileToSign(){ ID = "1", FileName = fileToSign}};
 
                     using (var form = new SignForm(request, "", rbPADES))
