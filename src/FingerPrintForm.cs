@@ -57,7 +57,7 @@ namespace LocalServiceManager
             this.matchResponse = new FingerMatchResponse();
             localSettings = MainForm.SettingsManager.localSettings;
             // One step per scan plus one per merged finger; for 2 fingers this is 3*2+2 = 8,
-            // matching the increments in StartAquiringFingerprints.
+            // matching the increments in StartAcquiringFingerprints.
             radProgressBar.Maximum = scanNumber * localSettings.fingerprintSettings.fingers.Count + localSettings.fingerprintSettings.fingers.Count;
             this.LocalResourceManager = new System.Resources.ResourceManager("LocalServiceManager.FingerPrintForm", typeof(FingerPrintForm).Assembly);
 
@@ -151,7 +151,7 @@ namespace LocalServiceManager
             finished = false;
 
             // Identification runs only when every configured finger was scanned and merged.
-            if (StartAquiringFingerprints())
+            if (StartAcquiringFingerprints())
             {
                 StartIdentifyFingerprints();
             }
@@ -222,7 +222,7 @@ namespace LocalServiceManager
         /// mergedFingerprints holds one merged template per configured finger, in configuration
         /// order.
         /// </summary>
-        bool StartAquiringFingerprints()
+        bool StartAcquiringFingerprints()
         {
             fingerprints = new List<CapturedSubject>();
             mergedFingerprints = new List<byte[]>();
