@@ -310,8 +310,7 @@ namespace LocalServiceManager
                 {
                     statusLabel.Text = string.Format(LocalResourceManager.GetString("Compatible") + " {0} score: {1}", registerResponse.Owner, registerResponse.Score);
                     MessageBox.Show(string.Format(LocalResourceManager.GetString("Compatible") + " {0} score: {1}", registerResponse.Owner, registerResponse.Score),"",MessageBoxButtons.OK,MessageBoxIcon.Information);
-                    var img = pcbImpronta.Image;
-                    pcbImpronta.BackgroundImage = img;
+                    pcbImpronta.BackgroundImage = pcbImpronta.Image;
                     pcbImpronta.BackgroundImage = Properties.Resources.fail1;
                     break;
                 }
@@ -324,8 +323,7 @@ namespace LocalServiceManager
             {
                 statusLabel.Text = string.Format(LocalResourceManager.GetString("NotFound"));
                 MessageBox.Show(LocalResourceManager.GetString("NotFound"), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                var img = pcbImpronta.Image;
-                pcbImpronta.BackgroundImage = img;
+                pcbImpronta.BackgroundImage = pcbImpronta.Image;
                 pcbImpronta.BackgroundImage = Properties.Resources.success1;
                 // Replaces the last reply's templates with those gathered for all fingers.
                 registerResponse.Templates.Clear();
