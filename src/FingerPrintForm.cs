@@ -294,7 +294,7 @@ namespace LocalServiceManager
         {
             this.radWaitingBar.Visible = true;
             this.radWaitingBar.StartWaiting();
-            List<RegisterFingersResponse.FingerTemplate> temp = new List<RegisterFingersResponse.FingerTemplate>();
+            List<RegisterFingersResponse.FingerTemplate> templates = new List<RegisterFingersResponse.FingerTemplate>();
             foreach (byte[] mergedFing in mergedFingerprints)
             {
                 // IndexOf finds the first equal reference, so the count assumes each merged array
@@ -315,7 +315,7 @@ namespace LocalServiceManager
                     break;
                 }
                 // Collected only for fingers that matched no one.
-                temp.AddRange(registerResponse.Templates);
+                templates.AddRange(registerResponse.Templates);
             }
             // True only when no finger matched, since a match breaks out with OwnerId set; with no
             // configured fingers this tests the response reset by the caller.
@@ -327,7 +327,7 @@ namespace LocalServiceManager
                 pcbImpronta.BackgroundImage = Properties.Resources.success1;
                 // Replaces the last reply's templates with those gathered for all fingers.
                 registerResponse.Templates.Clear();
-                registerResponse.Templates.AddRange(temp);
+                registerResponse.Templates.AddRange(templates);
             }
                 
             this.radWaitingBar.StopWaiting();
