@@ -57,7 +57,7 @@ namespace LocalServiceManager
             this.matchResponse = new FingerMatchResponse();
             localSettings = MainForm.SettingsManager.localSettings;
             // One step per scan plus one per merged finger; for 2 fingers this is 3*2+2 = 8,
-            // matching the increments in StartAquiringFingerprints.
+            // matching the increments in StartAcquiringFingerprints.
             radProgressBar.Maximum = scanNumber * localSettings.fingerprintSettings.fingers.Count + localSettings.fingerprintSettings.fingers.Count;
             this.LocalResourceManager = new System.Resources.ResourceManager("LocalServiceManager.FingerPrintForm", typeof(FingerPrintForm).Assembly);
 
@@ -151,7 +151,7 @@ namespace LocalServiceManager
             finished = false;
 
             // Identification runs only when every configured finger was scanned and merged.
-            if (StartAquiringFingerprints())
+            if (StartAcquiringFingerprints())
             {
                 StartIdentifyFingerprints();
             }
@@ -222,7 +222,7 @@ namespace LocalServiceManager
         /// mergedFingerprints holds one merged template per configured finger, in configuration
         /// order.
         /// </summary>
-        bool StartAquiringFingerprints()
+        bool StartAcquiringFingerprints()
         {
             fingerprints = new List<CapturedSubject>();
             mergedFingerprints = new List<byte[]>();
@@ -294,7 +294,7 @@ namespace LocalServiceManager
         {
             this.radWaitingBar.Visible = true;
             this.radWaitingBar.StartWaiting();
-            List<RegisterFingersResponse.FingerTemplate> temp = new List<RegisterFingersResponse.FingerTemplate>();
+            List<RegisterFingersResponse.FingerTemplate> templates = new List<RegisterFingersResponse.FingerTemplate>();
             foreach (byte[] mergedFing in mergedFingerprints)
             {
                 // IndexOf finds the first equal reference, so the count assumes each merged array
@@ -310,13 +310,12 @@ namespace LocalServiceManager
                 {
                     statusLabel.Text = string.Format(LocalResourceManager.GetString("Compatible") + " {0} score: {1}", registerResponse.Owner, registerResponse.Score);
                     MessageBox.Show(string.Format(LocalResourceManager.GetString("Compatible") + " {0} score: {1}", registerResponse.Owner, registerResponse.Score),"",MessageBoxButtons.OK,MessageBoxIcon.Information);
-                    var img = pcbImpronta.Image;
-                    pcbImpronta.BackgroundImage = img;
+                    pcbImpronta.BackgroundImage = pcbImpronta.Image;
                     pcbImpronta.BackgroundImage = Properties.Resources.fail1;
                     break;
                 }
                 // Collected only for fingers that matched no one.
-                temp.AddRange(registerResponse.Templates);
+                templates.AddRange(registerResponse.Templates);
             }
             // True only when no finger matched, since a match breaks out with OwnerId set; with no
             // configured fingers this tests the response reset by the caller.
@@ -324,12 +323,11 @@ namespace LocalServiceManager
             {
                 statusLabel.Text = string.Format(LocalResourceManager.GetString("NotFound"));
                 MessageBox.Show(LocalResourceManager.GetString("NotFound"), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                var img = pcbImpronta.Image;
-                pcbImpronta.BackgroundImage = img;
+                pcbImpronta.BackgroundImage = pcbImpronta.Image;
                 pcbImpronta.BackgroundImage = Properties.Resources.success1;
                 // Replaces the last reply's templates with those gathered for all fingers.
                 registerResponse.Templates.Clear();
-                registerResponse.Templates.AddRange(temp);
+                registerResponse.Templates.AddRange(templates);
             }
                 
             this.radWaitingBar.StopWaiting();
