@@ -17,10 +17,10 @@ namespace LocalServiceManager
         string lastError;
 
         /// <summary>
-        /// Requests signToAquireCount signatures on one PDF in sequence; zero or a negative count
+        /// Requests signToAcquireCount signatures on one PDF in sequence; zero or a negative count
         /// returns Result true without touching the file.
         /// </summary>
-        public Models.GraphometricSignResponse SignLocal(string pdfFileNameIn, string pdfFileNameOut, int signToAquireCount)
+        public Models.GraphometricSignResponse SignLocal(string pdfFileNameIn, string pdfFileNameOut, int signToAcquireCount)
         {
             SignGraphometric _signGraphometric = new SignGraphometric(MainForm.SettingsManager.localSettings.graphometricSettings.IsTabletPC,
                                                                               MainForm.SettingsManager.localSettings.graphometricSettings.Model);
@@ -39,7 +39,7 @@ namespace LocalServiceManager
             response.Result = true;
             SignObjectGraphometric signObject = new SignObjectGraphometric() { ID = "", FilenameInput = pdfFileNameIn, FilenameOutput = pdfFileNameOut };
 
-            for (int i = 0; i < signToAquireCount; i++)
+            for (int i = 0; i < signToAcquireCount; i++)
             {
                 // A fresh source per acquisition, because a completed TaskCompletionSource cannot
                 // be reset and the handlers always complete the field's current instance.
