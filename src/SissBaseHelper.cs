@@ -43,8 +43,7 @@ namespace LocalServiceManager
             XmlSerializer ser = new XmlSerializer(typeof(SoapResponse<BodyT>));
             using (TextReader reader = new StringReader(xml))
             {
-                SoapResponse<BodyT> result = (SoapResponse<BodyT>)ser.Deserialize(reader);
-                return result;
+                return (SoapResponse<BodyT>)ser.Deserialize(reader);
             }
         }
 
@@ -238,7 +237,7 @@ namespace LocalServiceManager
         {
             List<SignObjectSiss> signObjectList = new List<SignObjectSiss>();
 
-            long totalDonwloadTime = 0;
+            long totalDownloadTime = 0;
             for (int i = 0; i < signRequest.FilesToSign.Length; i++)
             {
                 FileToSign fileToSign = signRequest.FilesToSign[i];
@@ -264,7 +263,7 @@ namespace LocalServiceManager
                     stopWatch.Start();
                     string pathfile = Helpers.DownloadlFile(fileToSign.FileName, null, headers);
                     stopWatch.Stop();
-                    totalDonwloadTime += stopWatch.ElapsedMilliseconds;
+                    totalDownloadTime += stopWatch.ElapsedMilliseconds;
                     log.DebugFormat("SissBaseHelper.DownloadFileToMemory.END: {0} in {1}ms", pathfile, stopWatch.ElapsedMilliseconds);
 
                     SignObjectSiss signObject = new SignObjectSiss()
@@ -282,7 +281,7 @@ namespace LocalServiceManager
                 }
             }
 
-            log.DebugFormat("Completato download file in {0} ms", totalDonwloadTime);
+            log.DebugFormat("Completato download file in {0} ms", totalDownloadTime);
             
             return signObjectList;
         }
@@ -451,7 +450,7 @@ namespace LocalServiceManager
                 }
             };
 
-            EventHandler onProcessCompleted = (object sender, EventArgs signedFile) =>
+            EventHandler onProcessCompleted = (object sender, EventArgs e) =>
             {
                 log.DebugFormat($"SissBaseHelper.SissDigitalSignatureViaSignHelper.ProcessCompleted");
                 // Signed files whose group was not all signed were never uploaded: they are errors too.
