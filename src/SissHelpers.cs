@@ -250,8 +250,7 @@ namespace LocalServiceManager
                     }
 
 
-                    string encodedFileContent = Convert.ToBase64String(bytesContent);
-                    richiediFirmaDocumento.Param.Dati.Documento.Contenuto = encodedFileContent;
+                    richiediFirmaDocumento.Param.Dati.Documento.Contenuto = Convert.ToBase64String(bytesContent);
 
                     listRichiediFirmaDocumento.Add(richiediFirmaDocumento);
                 }
@@ -280,7 +279,7 @@ namespace LocalServiceManager
                 else
                 {
                     richiediFirmaDocumento.Param.Dati.FineLotto = 0;
-                    timeout = 60;
+                    timeout = DefaultTimeout;
                 }
 
                 string soapEnvelope = EnvelopeXML(richiediFirmaDocumento);
@@ -350,7 +349,7 @@ namespace LocalServiceManager
                 string soapEnvelope = EnvelopeXML(ottieniDocumentoFirmato);
 
                 log.Debug($"SISS_Sign.CallWebService SISS.OttieniDocumentoFirmato.START");
-                var ottieniDocumentoFirmatoResponse = CallWebService<ResponseBodyOttieniDocumentoFirmato>(soapEnvelope, Provider.SISS, 60);
+                var ottieniDocumentoFirmatoResponse = CallWebService<ResponseBodyOttieniDocumentoFirmato>(soapEnvelope, Provider.SISS, DefaultTimeout);
                 log.Debug($"SISS_Sign.CallWebService SISS.OttieniDocumentoFirmato.END");
 
                 if (ottieniDocumentoFirmatoResponse == null)
@@ -541,7 +540,7 @@ namespace LocalServiceManager
             ValidateResponse returnedValue = new ValidateResponse();
             returnedValue.AsyncResponse = true;
             TaskFactory factory = new TaskFactory();
-            var t = factory.StartNew(() =>
+            factory.StartNew(() =>
             {
                 ValidateMultipleFiles(request);
             });
@@ -585,13 +584,12 @@ namespace LocalServiceManager
             dati.Modello = modello;
 
             var bytes = Helpers.DownloadFileToMemory(fileToValidate.File, out string contentType);
-            var file = ZipAndBase64(bytes);
-            dati.File = file;
+            dati.File = ZipAndBase64(bytes);
             validaFlusso.Dati = dati;
             string soapEnvelope = EnvelopeXML(validaFlusso);
 
 
-            var response = CallWebService<ResponseBodyValidaFlusso>(soapEnvelope, Provider.SISS, 60);
+            var response = CallWebService<ResponseBodyValidaFlusso>(soapEnvelope, Provider.SISS, DefaultTimeout);
 
             ValidateResponse returnedValue = new ValidateResponse();
             if (response == null)
