@@ -53,12 +53,11 @@ namespace LocalServiceManager
         }
         private string GenerateXmlOperatore(string appid)
         {
-            Operatore e = new Operatore()
+            Operatore operatore = new Operatore()
             {
                 Appl = appid,
             };
-            var requestOperator = EnvelopeXML<Operatore>(e);
-            return requestOperator;
+            return EnvelopeXML<Operatore>(operatore);
         }
         public SmartCardInfo GetSmartCardInfo(string appid)
         {
@@ -177,8 +176,7 @@ namespace LocalServiceManager
                         documento.TipoDocumento = "TESTO";
                     }
 
-                    var b64String = Convert.ToBase64String(fileBytes);
-                    documento.Contenuto = b64String;
+                    documento.Contenuto = Convert.ToBase64String(fileBytes);
 
                     firmaMarcaDocumenti.documenti.Documento.Add(documento);
                 }
@@ -230,11 +228,11 @@ namespace LocalServiceManager
                                 {
                                     // The files signed before the last of their group were counted as errors while they waited.
                                     if (file.OriginalFile != originalFile) tmpInfo.NumError--;
-                                    var b64ContenuFirmato = file.SisswayResponse.ContenutoFirmato;
+                                    var b64ContenutoFirmato = file.SisswayResponse.ContenutoFirmato;
 
-                                    var bytesContenutoFirmato = Convert.FromBase64String(b64ContenuFirmato);
+                                    var bytesContenutoFirmato = Convert.FromBase64String(b64ContenutoFirmato);
 
-                                    log.DebugFormat("Base64 Contenuto firmato\n{0}", b64ContenuFirmato);
+                                    log.DebugFormat("Base64 Contenuto firmato\n{0}", b64ContenutoFirmato);
 
                                     var fileName = GetSignedFileName(file.OriginalFile.FileName);
 
@@ -286,16 +284,16 @@ namespace LocalServiceManager
                         {
 
                             FileToSign fileResponse = GetFileToSignById(signRequest, dr.IdentificativoDocumento);
-                            bool isParentFile = false;
+                            bool isInGroup = false;
                             if (string.IsNullOrEmpty(fileResponse.ParentID))
                             {
-                                isParentFile = signRequest.FilesToSign.Any(f => f.ParentID == fileResponse.ID);
+                                isInGroup = signRequest.FilesToSign.Any(f => f.ParentID == fileResponse.ID);
                             }
                             else
                             {
-                                isParentFile = true;
+                                isInGroup = true;
                             }
-                            if (isParentFile)
+                            if (isInGroup)
                             {
                                 tmpInfo.ErrorMessage = "Non è possibile firmare separatamente documenti afferenti allo stesso prelievo";
                             }
@@ -344,7 +342,7 @@ namespace LocalServiceManager
 
             if (request.PatientBirthDate.HasValue)
             {
-                requestDoc.dataNascitaAssistito = request.PatientBirthDate.Value.ToString("yyyyMMdd");
+                requestDoc.dataNascitaAssistito = request.PatientBirthDate.Value.ToString(SissConstants.BirthDateFormat);
             }
 
             requestDoc.externalId = request.PatientExternalId;
@@ -355,10 +353,10 @@ namespace LocalServiceManager
             requestDoc.parametri.Parametro.Add(new Parametro() { Nome = "AZIONE", Valore = "SELMOD" });
             requestDoc.parametri.Parametro.Add(new Parametro() { Nome = "MODALITA", Valore = "ELENCODOC" });
 
-            var x = EnvelopeXML<ConsultaStorico>(requestDoc);
+            var soapEnvelope = EnvelopeXML<ConsultaStorico>(requestDoc);
             try
             {
-                CallWebServiceAsync(x, Models.SISS.Provider.SISSWAY);
+                CallWebServiceAsync(soapEnvelope, Models.SISS.Provider.SISSWAY);
                 response.Result = true;
             }
             catch (Exception ex)
