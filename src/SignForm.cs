@@ -106,7 +106,7 @@ namespace LocalServiceManager
             this.SignByMode();
 
             /// Attendi il risultato della firma: Close() quando è finita
-            System.Threading.Tasks.Task finish = completionSource.Task.ContinueWith((st) =>
+            completionSource.Task.ContinueWith((st) =>
             {
                 System.Threading.Thread.Sleep(500);
 
@@ -235,7 +235,7 @@ namespace LocalServiceManager
                 else
                 {
                     response.Result = false;
-                    response.ErrorCode = (SignResponse.ErrorsCode) Enum.ToObject(typeof(SignResponse.ErrorsCode), 0);
+                    response.ErrorCode = SignResponse.ErrorsCode.GENERIC_ERROR;
                     log.ErrorFormat("CheckPin.ErrorCode:{0}", response.ErrorCode);
                 }
             }
@@ -288,7 +288,7 @@ namespace LocalServiceManager
                     else
                     {
                         response.Result = false;
-                        response.ErrorCode = (SignResponse.ErrorsCode)Enum.ToObject(typeof(SignResponse.ErrorsCode), 0);
+                        response.ErrorCode = SignResponse.ErrorsCode.GENERIC_ERROR;
                         log.ErrorFormat("GetCertificateInfo.ErrorCode:{0}", response.ErrorCode);
                     }
                 }
