@@ -18,13 +18,13 @@ namespace LocalServiceManager.Controllers
         [HttpPost, ActionName("CheckPin")]
         public SignResponse CheckPin(PinRequestContainer requestContainer)
         {
-            SignResponse dialog = null;
+            SignResponse response = null;
             if (MainForm.SettingsManager.appSettings.IsDigitalSignEnabled)
             {
                 return SignForm.CheckPin(requestContainer.Pin);
             }
             MessageBox.Show("Sign function is not enabled.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-            return dialog;
+            return response;
         }
 
         [HttpPost, ActionName("GetCertificateInfo")]
