@@ -37,7 +37,7 @@ namespace LocalServiceManager.Models {
             set {
                 // Any non-empty assignment counts as a change, even when every name and value is
                 // already present.
-                if (MergeHeders(value)) {
+                if (MergeHeaders(value)) {
                     NotifyPropertyChanged("Headers");
                 }
             }
@@ -164,7 +164,7 @@ namespace LocalServiceManager.Models {
         /// caller's array changes too. For example, own [Auth=a] merged with [auth=b, X=1] gives
         /// [Auth=b, X=1].
         /// </summary>
-        private bool MergeHeders(Header[] newHeaders) {
+        private bool MergeHeaders(Header[] newHeaders) {
             bool result = false;
             if ((newHeaders != null) && (newHeaders.Length > 0)) {
                 result = true;
