@@ -26,10 +26,10 @@ namespace LocalServiceManager
 
         private CancellationTokenSource cancellationTokenSource;
 
-        private Thread MenageTaskUrlQueueToInvoke;
+        private Thread ManageTaskUrlQueueToInvoke;
         private ConcurrentQueue<Tuple<string, GeneratedReport>> urlsToInvokeQueue;
 
-        private Thread MenageTaskReportQueueToDownload;
+        private Thread ManageTaskReportQueueToDownload;
         private ConcurrentQueue<GeneratedReport> reportsToDownloadQueue;
 
         private BindingList<GeneratedReport> generatedReports;
@@ -77,24 +77,24 @@ namespace LocalServiceManager
             // Two worker threads drain the queues independently: one calls the service URLs and
             // fills the download queue, the other downloads and prints. Being background threads
             // they do not keep the process alive on exit.
-            MenageTaskUrlQueueToInvoke = new Thread(MenageUrlsQueueToPrint);
-            MenageTaskUrlQueueToInvoke.IsBackground = true;
-            MenageTaskUrlQueueToInvoke.CurrentCulture = Thread.CurrentThread.CurrentCulture;
-            MenageTaskUrlQueueToInvoke.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
+            ManageTaskUrlQueueToInvoke = new Thread(ManageUrlsQueueToPrint);
+            ManageTaskUrlQueueToInvoke.IsBackground = true;
+            ManageTaskUrlQueueToInvoke.CurrentCulture = Thread.CurrentThread.CurrentCulture;
+            ManageTaskUrlQueueToInvoke.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
             // Both workers run as STA, and they copy the UI thread's culture so resource strings
             // and formatting on those threads match the form.
-            MenageTaskUrlQueueToInvoke.SetApartmentState(ApartmentState.STA);
+            ManageTaskUrlQueueToInvoke.SetApartmentState(ApartmentState.STA);
 
-            MenageTaskReportQueueToDownload = new Thread(MenageReportQueueToDownload);
-            MenageTaskReportQueueToDownload.IsBackground = true;
-            MenageTaskReportQueueToDownload.CurrentCulture = Thread.CurrentThread.CurrentCulture;
-            MenageTaskReportQueueToDownload.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
-            MenageTaskReportQueueToDownload.SetApartmentState(ApartmentState.STA);
+            ManageTaskReportQueueToDownload = new Thread(ManageReportQueueToDownload);
+            ManageTaskReportQueueToDownload.IsBackground = true;
+            ManageTaskReportQueueToDownload.CurrentCulture = Thread.CurrentThread.CurrentCulture;
+            ManageTaskReportQueueToDownload.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
+            ManageTaskReportQueueToDownload.SetApartmentState(ApartmentState.STA);
 
             // The threads start before the Disposed handler is attached; the handler cancels and
             // joins them, so it must stay attached for shutdown to wait for them.
-            MenageTaskUrlQueueToInvoke.Start();
-            MenageTaskReportQueueToDownload.Start();
+            ManageTaskUrlQueueToInvoke.Start();
+            ManageTaskReportQueueToDownload.Start();
 
             this.pulisciToolStripMenuItem.Click += this.pulisciToolStripMenuItem_Click;
 
@@ -316,7 +316,7 @@ namespace LocalServiceManager
             {
                 log.Error(errorMessage);
 
-                RaisEventException(null, errorMessage);
+                RaiseEventException(null, errorMessage);
             }
 
             if (noAddReports)
@@ -355,7 +355,7 @@ namespace LocalServiceManager
         /// <summary>
         /// Main Method del thread di gestione della coda degli url da invocare e stampare
         /// </summary>
-        private void MenageUrlsQueueToPrint()
+        private void ManageUrlsQueueToPrint()
         {
             Tuple<string, GeneratedReport> item = null;
 
@@ -517,7 +517,7 @@ namespace LocalServiceManager
         /// <summary>
         /// Main del thread di gestione della coda dei reports da scaricare e stampare
         /// </summary>
-        private void MenageReportQueueToDownload()
+        private void ManageReportQueueToDownload()
         {
             GeneratedReport item;
 
@@ -852,8 +852,8 @@ namespace LocalServiceManager
             // waits for the item currently in progress, including a WinRg run up to its timeout.
             this.cancellationTokenSource.Cancel();
 
-            this.MenageTaskUrlQueueToInvoke.Join();
-            this.MenageTaskReportQueueToDownload.Join();
+            this.ManageTaskUrlQueueToInvoke.Join();
+            this.ManageTaskReportQueueToDownload.Join();
         }
 
         /// <summary>
@@ -904,7 +904,7 @@ namespace LocalServiceManager
             }
         }
 
-        private void RaisEventException(Exception ex, string message = "")
+        private void RaiseEventException(Exception ex, string message = "")
         {
             try
             {
