@@ -90,7 +90,7 @@ namespace LocalServiceManager
       }
     }
 
-    private void FormCameraControlTool_Load(object sender, EventArgs e)
+    private void CameraForm_Load(object sender, EventArgs e)
     {
       // Goes through the property so the OK and Cancel buttons are disabled from the start.
       CurrentPicture = null;
@@ -111,7 +111,7 @@ namespace LocalServiceManager
       EnableDisableButtons();
     }
 
-    private void FormMain_FormClosed(object sender, FormClosedEventArgs e)
+    private void CameraForm_FormClosed(object sender, FormClosedEventArgs e)
     {
       // Releases the capture device when the dialog closes.
       cameraControl.CloseCamera();

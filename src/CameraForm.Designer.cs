@@ -140,8 +140,8 @@ namespace LocalServiceManager
       this.Controls.Add(this.pictureBoxScreenshot);
       this.Controls.Add(this.cameraControl);
       this.Name = "CameraForm";
-      this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormMain_FormClosed);
-      this.Load += new System.EventHandler(this.FormCameraControlTool_Load);
+      this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.CameraForm_FormClosed);
+      this.Load += new System.EventHandler(this.CameraForm_Load);
       ((System.ComponentModel.ISupportInitialize)(this.settingsBtn)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.btnCancel)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.btnOK)).EndInit();
