@@ -306,8 +306,8 @@ namespace LocalServiceManager
       double fWidth = iWidth * (_MouseSelectionRect.right - _MouseSelectionRect.left);
       double fHeight = iHeight * (_MouseSelectionRect.bottom - _MouseSelectionRect.top);
 
-      double fSrcAspRatio = (double)iWidth / (double)iHeight;
-      double fNewAspRatio = (double)fWidth / fHeight;
+      double fSrcAspRatio = (double)iWidth / iHeight;
+      double fNewAspRatio = fWidth / fHeight;
 
       // Keep aspect ratio of source.
 
