@@ -376,10 +376,10 @@ namespace LocalServiceManager
     private bool IsMouseSelectionRectCorrect()
     {
       // A selection with no width or height, such as a plain click, is rejected.
-      if (Math.Abs(_MouseSelectionRect.right - _MouseSelectionRect.left) < 1.4e-44f)
+      if (Math.Abs(_MouseSelectionRect.right - _MouseSelectionRect.left) < float.Epsilon * 10)
         return false;
 
-      if (Math.Abs(_MouseSelectionRect.bottom - _MouseSelectionRect.top) < 1.4e-44f)
+      if (Math.Abs(_MouseSelectionRect.bottom - _MouseSelectionRect.top) < float.Epsilon * 10)
         return false;
 
       if (_MouseSelectionRect.left >= _MouseSelectionRect.right)
