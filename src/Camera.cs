@@ -337,7 +337,7 @@ namespace LocalServiceManager
 
       // Display zoomed.
       Rectangle rectZoomed = new Rectangle();
-      // Back to pixels for ZoomToRect. With the example above this gives X 96, Y 96, 256x192.
+      // Back to pixels for ZoomToRect.
       rectZoomed.X = (Int32)(_MouseSelectionRect.left * iWidth);
       rectZoomed.Y = (Int32)(_MouseSelectionRect.top * iHeight);
       rectZoomed.Width = (Int32)((_MouseSelectionRect.right - _MouseSelectionRect.left) * iWidth);
