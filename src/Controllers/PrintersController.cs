@@ -13,13 +13,12 @@ namespace LocalServiceManager.Controllers
         [HttpPost, ActionName("GetWorkStationPrinters")]
         public IEnumerable<Printer> GetWorkStationPrinters()
         {
-            IEnumerable<Printer> allPrinters = null;
             if (MainForm.SettingsManager.appSettings.IsPrintEnabled)
             {
                 return MainForm.PrinterManager.GetAllPrinters();
             }
             MessageBox.Show("Printing is not enabled. Please, check your settings.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-            return allPrinters;
+            return null;
         }
 
         [HttpPost, ActionName("Print")]
