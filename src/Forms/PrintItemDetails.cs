@@ -99,7 +99,7 @@ namespace LocalServiceManager.Forms
             this.btnCopyToClipboard.RootElement.AccessibleName = manager.GetString("btnCopyToClipboard.RootElement.AccessibleName");
             this.btnCopyToClipboard.RootElement.Alignment = (ContentAlignment) manager.GetObject("btnCopyToClipboard.RootElement.Alignment");
             this.btnCopyToClipboard.RootElement.AngleTransform = (float) manager.GetObject("btnCopyToClipboard.RootElement.AngleTransform");
-            this.btnCopyToClipboard.RootElement.ControlBounds = new Rectangle(480, 3, 0x89, 30);
+            this.btnCopyToClipboard.RootElement.ControlBounds = new Rectangle(480, 3, 137, 30);
             this.btnCopyToClipboard.RootElement.FlipText = (bool) manager.GetObject("btnCopyToClipboard.RootElement.FlipText");
             this.btnCopyToClipboard.RootElement.Margin = (Padding) manager.GetObject("btnCopyToClipboard.RootElement.Margin");
             this.btnCopyToClipboard.RootElement.Text = manager.GetString("btnCopyToClipboard.RootElement.Text");
