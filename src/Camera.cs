@@ -90,7 +90,7 @@ namespace LocalServiceManager
       }
     }
 
-    private void FormCameraControlTool_Load(object sender, EventArgs e)
+    private void CameraForm_Load(object sender, EventArgs e)
     {
       // Goes through the property so the OK and Cancel buttons are disabled from the start.
       CurrentPicture = null;
@@ -111,7 +111,7 @@ namespace LocalServiceManager
       EnableDisableButtons();
     }
 
-    private void FormMain_FormClosed(object sender, FormClosedEventArgs e)
+    private void CameraForm_FormClosed(object sender, FormClosedEventArgs e)
     {
       // Releases the capture device when the dialog closes.
       cameraControl.CloseCamera();
@@ -306,8 +306,8 @@ namespace LocalServiceManager
       double fWidth = iWidth * (_MouseSelectionRect.right - _MouseSelectionRect.left);
       double fHeight = iHeight * (_MouseSelectionRect.bottom - _MouseSelectionRect.top);
 
-      double fSrcAspRatio = (double)iWidth / (double)iHeight;
-      double fNewAspRatio = (double)fWidth / fHeight;
+      double fSrcAspRatio = (double)iWidth / iHeight;
+      double fNewAspRatio = fWidth / fHeight;
 
       // Keep aspect ratio of source.
 
@@ -337,7 +337,7 @@ namespace LocalServiceManager
 
       // Display zoomed.
       Rectangle rectZoomed = new Rectangle();
-      // Back to pixels for ZoomToRect. With the example above this gives X 96, Y 96, 256x192.
+      // Back to pixels for ZoomToRect.
       rectZoomed.X = (Int32)(_MouseSelectionRect.left * iWidth);
       rectZoomed.Y = (Int32)(_MouseSelectionRect.top * iHeight);
       rectZoomed.Width = (Int32)((_MouseSelectionRect.right - _MouseSelectionRect.left) * iWidth);
@@ -376,10 +376,10 @@ namespace LocalServiceManager
     private bool IsMouseSelectionRectCorrect()
     {
       // A selection with no width or height, such as a plain click, is rejected.
-      if (Math.Abs(_MouseSelectionRect.right - _MouseSelectionRect.left) < 1.4e-44f)
+      if (Math.Abs(_MouseSelectionRect.right - _MouseSelectionRect.left) < float.Epsilon * 10)
         return false;
 
-      if (Math.Abs(_MouseSelectionRect.bottom - _MouseSelectionRect.top) < 1.4e-44f)
+      if (Math.Abs(_MouseSelectionRect.bottom - _MouseSelectionRect.top) < float.Epsilon * 10)
         return false;
 
       if (_MouseSelectionRect.left >= _MouseSelectionRect.right)
